@@ -1,0 +1,6 @@
+public class AnalyticsManager
+{
+    public static void ReportCustomEvent(string customEvent)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//Just for Android
+public class RateThisAppPage : Popup {
+
+}
