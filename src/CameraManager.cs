@@ -248,6 +248,7 @@ public class CameraManager : SingletonBehaviour<CameraManager> {
         // Stored so EndCutscene can tell the UI whether letterboxing has to be removed.
         m_cutsceneLetterbox = m_letterbox;
         m_cutsceneSkipped = false;
+        TriggerEvent.Skipped = false;
         m_cutsceneSkipTimer = 0f;
 
         // Disable behaviours
@@ -313,6 +314,7 @@ public class CameraManager : SingletonBehaviour<CameraManager> {
         // Restores the level time scale, which also undoes the 5x fast-forward set by
         // SkipCutscene.
         Time.timeScale = SingletonBehaviour<LevelData>.Instance.TimeScale;
+        TriggerEvent.Skipped = false;
 
         SingletonBehaviour<GameManager>.Instance.EndCutscene();
     }
@@ -487,6 +489,7 @@ public class CameraManager : SingletonBehaviour<CameraManager> {
             return;
         }
         m_cutsceneSkipped = true;
+        TriggerEvent.Skipped = true;
         Time.timeScale = 5f;
     }
 }

@@ -103,7 +103,7 @@ public class CharacterAnimController : MonoBehaviour
         // Death objects are shown before the cause-specific effects run.
         SetExtraObjectsVisibility(true);
 
-        if (cause == PlayerCharacter.DeathCause.Falling)
+        if (cause == PlayerCharacter.DeathCause.NotOnGround)
         {
             PlayAnimation(Animations.Idle);
         }

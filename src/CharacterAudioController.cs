@@ -34,7 +34,7 @@ public class CharacterAudioController : MonoBehaviour
     public void PlayDead(PlayerCharacter.DeathCause cause)
     {
 		// Causes without a branch play no sound.
-		if(cause == PlayerCharacter.DeathCause.Falling)
+		if(cause == PlayerCharacter.DeathCause.NotOnGround)
         {
             SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.DeathByFalling);
         }

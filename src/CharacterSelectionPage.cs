@@ -92,9 +92,11 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
             m_displayList.Initialize(m_characters);
 
             // The saved index must be within the library's character array.
-            m_currentSelectedCharacter = m_characters[SaveData.GetCurrentCharacterIndex()];
+            m_currentSelectedIndex = SaveData.GetCurrentCharacterIndex();
+            m_currentSelectedCharacter = m_characters[m_currentSelectedIndex];
 
             SetName(m_currentSelectedCharacter.Name);
+            UpdateButtonParameters();
 
             m_snapRect.SnapToPage(SaveData.GetCurrentCharacterIndex());
 
@@ -177,7 +179,7 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
     {
         // Free or already unlocked characters get the Use button whatever their unlock type. An
         // unlock type matching none of the branches leaves the button as it was.
-        if (m_currentSelectedCharacter.Unlock == CharacterLibraryItem.UnlockType.None ||
+        if (m_currentSelectedCharacter.Unlock == CharacterLibraryItem.UnlockType.Free ||
             SaveData.IsCharacterUnlocked(m_currentSelectedCharacter))
         {
             m_actionButton.InitUse();

@@ -27,7 +27,7 @@ public class DeathCauseEffect : MonoBehaviour
 	{
 		// A cause without a list leaves the text empty, but the animation still plays.
 		string causeText = string.Empty;
-		if (cause == PlayerCharacter.DeathCause.Fall)
+		if (cause == PlayerCharacter.DeathCause.NotOnGround)
 		{
 			causeText = GetRandomStringFromArray (m_fallDeathTexts);
 		}

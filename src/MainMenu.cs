@@ -84,7 +84,7 @@ public class MainMenu : SingletonBehaviour<MainMenu>
     {
         if (CheckOpenMenus())
         {
-            quitPopup.Open();
+            m_popupManager.OpenPopup(quitPopup);
         }
     }
 

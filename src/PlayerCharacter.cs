@@ -450,6 +450,9 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
     public void SetRotationSpeed(float speed)   //mainly for animation curves
     {
         RotationSpeed = speed;
+        // The walk loop turns at m_currentMaxRotationSpeed and falls back to m_initialRotationSpeed
+        // after a pause, so both take the new speed.
+        m_initialRotationSpeed = m_currentMaxRotationSpeed = Mathf.Abs(speed);
     }
 
     #region Special
@@ -674,7 +677,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
         {
             m_rb.isKinematic = false;
             m_rb.AddForceAtPosition(Vector3.down * 7.0f, CurrentLeg.transform.position, ForceMode.Impulse);
-            SingletonBehaviour<CameraManager>.Instance.Shake(new CameraShakeValues(amount: 0.2f, duration: 1.0f));
+            SingletonBehaviour<CameraManager>.Instance.Shake(new CameraShakeValues(power: 0.2f, time: 1.0f));
             ReportAchievement.DoReport(AchievementID.ID.ImFine);
         }
         else if (cause == DeathCause.Burnt)

@@ -25,7 +25,7 @@ public class RacingPrewarm : Popup
     public AudioClipData m_countdownAudio1;
     public AudioClipData m_countdownAudioGo;
 
-    // Called by MainMenuUIManager
+    // Called by GameManager at the start of a racing level
     public void Initialize()
     {
         // Do not show challenge buttons or current challenge info
@@ -81,7 +81,7 @@ public class RacingPrewarm : Popup
     /// <summary>
     /// Counts 3, 2, 1 and the go text, one second each, then hides the countdown, about four
     /// seconds in all. WaitForSeconds uses scaled time, so a changed Time.timeScale stretches or
-    /// shortens every step.
+    /// shortens every step. The race (game state and AI cars) starts with the go text.
     /// </summary>
     IEnumerator Countdown()
     {
@@ -110,6 +110,11 @@ public class RacingPrewarm : Popup
 
         m_countdown.text = "开始";
         SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_countdownAudioGo, false);
+        GameManager.Instance.SetGameState(GameState.Ingame);
+        foreach (AICar car in FindObjectsOfType<AICar>())
+        {
+            car.StartRace();
+        }
         yield return new WaitForSeconds(delay);
 
         m_countdownContent.SetActive(false);

@@ -66,19 +66,15 @@ public class RevivePage : Popup
         // The looping tick source is kept so Close can stop it.
         m_tickTockSource = SingletonBehaviour<AudioManager>.Instance.PlaySFX(m_tickTockAudio, true);
 
-        // The coin button is disabled when the balance is below the price, and the ad button when
-        // no revive ad is ready.
-        if (!ResourceManager.HasEnoughSC(m_revivePrice))
-        {
-            m_scButton.SetReadiness(false);
-            m_scButton.GetComponent<Button>().interactable = false;
-        }
+        // Each opening sets both buttons again: the coin button is usable only when the balance
+        // covers the price, and the ad button only when a revive ad is ready.
+        bool scReady = ResourceManager.HasEnoughSC(m_revivePrice);
+        m_scButton.SetReadiness(scReady);
+        m_scButton.GetComponent<Button>().interactable = scReady;
 
-        if (!AdManager.IsPlacementReady(AdManager.AdPlacement.Revive))
-		{
-            m_adButton.SetReadiness(false);
-            m_adButton.GetComponent<Button>().interactable = false;
-        }
+        bool adReady = AdManager.IsPlacementReady(AdManager.AdPlacement.Revive);
+        m_adButton.SetReadiness(adReady);
+        m_adButton.GetComponent<Button>().interactable = adReady;
 
         // Reset on every opening so exactly one button press is accepted.
         m_buttonPressed = false;

@@ -171,7 +171,7 @@ public static class SaveData
         LevelDefinition firstLevel = new LevelDefinition("Ep001Level001");
         SaveLevelLocked(firstLevel, false);
 
-        EpisodeDefinition firstEpisode = new EpisodeDefinition("Kitchen Nightmares I");
+        EpisodeDefinition firstEpisode = EpisodeDefinitions.GetStoryEpisodeDefinition(EpisodeDefinitions.StoryEpisodeID.KitchenI);
         SaveEpisodeLocked(firstEpisode, false);
 
         // Requires the CharacterLibrary instance with at least one character.

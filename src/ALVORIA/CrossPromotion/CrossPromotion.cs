@@ -52,6 +52,9 @@ namespace ALVORIA.CrossPromotion
 
             if (IsInitialized)
                 return;
+
+            m_loadRoutine = StartCoroutine(LoadData());
+            m_timeOutRoutine = StartCoroutine(Timer());
         }
 
         private IEnumerator LoadData()

@@ -1,0 +1,70 @@
+// Stand-in for the Unity engine's Application. GAME_PLATFORM sets the platform (default Android), the
+// PlayerPrefs file (GAME_PREFS) sets where persistentDataPath lies.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
+        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        public static int targetFrameRate = -1;
+        public static bool runInBackground;
+
+        public static RuntimePlatform platform
+        {
+            get
+            {
+                RuntimePlatform p;
+                string setting = Environment.GetEnvironmentVariable("GAME_PLATFORM");
+                return !string.IsNullOrEmpty(setting) && Enum.TryParse(setting, out p) ? p : RuntimePlatform.Android;
+            }
+        }
+
+        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
+
+        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath)), "persistent");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static string dataPath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
+
+        public static string version { get { return "1.0"; } }
+
+        public static string identifier { get { return "com.game.app"; } }
+
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        public static void Quit()
+        {
+            Debug.Log("Application.Quit");
+            EngineStub.Engine.QuitRequested = true;
+        }
+
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            logMessageReceived?.Invoke(condition, stackTrace, type);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine's CanvasGroup: alpha and the interactable/blocksRaycasts flags (Selectable honours interactable).
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+        public bool ignoreParentGroups;
+    }
+}
