@@ -123,6 +123,16 @@ namespace EngineStub
                 Step();
         }
 
+        /// <summary>The phone sends the app to the background (true) or back (false): OnApplicationPause to every script.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (Component c in LiveComponents())
+            {
+                if (c is MonoBehaviour mb && !mb.m_destroyed && mb.m_awakeCalled)
+                    Messages.Invoke(mb, "OnApplicationPause", paused);
+            }
+        }
+
         public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
 
         public static void SetMouseButton(int button, bool down) { Input.SetMouse(button, down); }

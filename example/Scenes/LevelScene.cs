@@ -1,0 +1,7 @@
+namespace Example
+{
+    public static class LevelScene
+    {
+        public static void Register() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Example
+{
+    public static class RacingScene
+    {
+        public static void Register() { }
+    }
+}
