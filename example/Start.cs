@@ -28,6 +28,7 @@ namespace Example
             Engine.RegisterScene("Init", InitScene.Build);
             Engine.RegisterScene("MainMenu", MainMenuScene.Build);
             LevelScene.Register();
+            LevelObjectsScene.Register();
             RacingScene.Register();
         }
 

@@ -33,8 +33,8 @@ public class GameManager : SingletonBehaviour<GameManager>
     // Deaths that got a revive offer, 1 to the number of revive prices.
     public int TryCount { get; private set; }
 
-    // Racing: lap 1 is the first; passing the goal after the last lap finishes the race.
-    public int Lap { get; private set; } = 1;
+    // Racing: 0 until the start line, whose crossing begins lap 1; passing the goal after the last lap finishes the race.
+    public int Lap { get; private set; }
     public float PlayTimer { get; private set; }
     int m_addedPoints;
 

@@ -80,6 +80,7 @@ public class IngameUIManager : SingletonBehaviour<IngameUIManager>
         if (m_racingHUD)
             m_racingHUD.OnGameOver();
 
+        SingletonBehaviour<ShareToServices>.Instance.TakeScreenshot();
         m_gameOverPage.Open(completed);
     }
 

@@ -39,6 +39,9 @@ public static class LevelDefinitions
             }
         }
 
+        // The second level holds the hammer boss beside its dash object: the boss takes the sugar cubes' place.
+        LevelDefinitionsDict["Ep001Level002"].Missions[1] = new MissionDefinition(MissionType.Defeat, MissionSubType.Defeat_Boss);
+
         foreach (EpisodeDefinition ep in EpisodeDefinitions.RacingEPDefs)
         {
             LevelDefinition track = new LevelDefinition(string.Format("RacingEp{0:000}Level001", ep.Index));

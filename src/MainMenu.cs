@@ -68,6 +68,12 @@ public class MainMenu : SingletonBehaviour<MainMenu>
         yield return null;
 
         yield return new WaitForSeconds(1);
+
+        if (AdManager.ShouldShowCrossPromo())
+        {
+            FindObjectOfType<CrossPromotionDisplay>().Open();
+            GameManager.GameplaysSinceLastCrossPromoSquare = 0;
+        }
     }
 
     private void Update()

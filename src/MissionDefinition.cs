@@ -97,6 +97,12 @@ public class MissionDefinition
             ShowIcon = false;
             ShowCount = false;
         }
+        else if (Type == MissionType.FinishLevel)
+        {
+            Text = "完成关卡";
+            ShowIcon = false;
+            ShowCount = false;
+        }
         else Debug.LogError ("Couldn't find Text Mission Parameter for " + Type);
 
         // check for invalid counts for mission types that needs counts.

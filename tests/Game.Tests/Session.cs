@@ -17,7 +17,7 @@ namespace Game.Tests
     /// </summary>
     public sealed class Session : IDisposable
     {
-        public const string ServerPort = "8766";
+        public static readonly string ServerPort = Environment.GetEnvironmentVariable("TEST_SERVER_PORT") ?? "8766";
 
         readonly StringWriter m_log = new StringWriter();
         readonly TextWriter m_console = Console.Out;

@@ -64,7 +64,7 @@ namespace UnityEngine
                 if (m_enabled == value)
                     return;
                 m_enabled = value;
-                Engine.RefreshActivation(m_gameObject);
+                Engine.RefreshBehaviour(this);
             }
         }
 

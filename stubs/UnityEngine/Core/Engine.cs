@@ -144,7 +144,8 @@ namespace EngineStub
         {
             foreach (GameObject go in s_objects.ToArray())
             {
-                if (!go.m_destroyed && go.transform.parent == null)
+                // Registered Resources (assets) outlive a reset, as the start registers them once a process.
+                if (!go.m_destroyed && !go.m_isAsset && go.transform.parent == null)
                     DestroyNow(go);
             }
             s_objects.Clear();
@@ -298,6 +299,19 @@ namespace EngineStub
             if (s_loading > 0 || go == null || !go.IsLive)
                 return;
             Apply(go, true);
+        }
+
+        /// <summary>A behaviour switched on or off: its own OnEnable/OnDisable only, as in Unity.</summary>
+        internal static void RefreshBehaviour(Behaviour b)
+        {
+            if (s_loading > 0 || b.m_destroyed || !b.m_awakeCalled || !b.gameObject.IsLive)
+                return;
+            bool on = b.m_enabled && b.gameObject.activeInHierarchy;
+            if (on == b.m_onEnableCalled)
+                return;
+            b.m_onEnableCalled = on;
+            if (b is MonoBehaviour)
+                Messages.Invoke(b, on ? "OnEnable" : "OnDisable", null);
         }
 
         static void Apply(GameObject go, bool recursive)

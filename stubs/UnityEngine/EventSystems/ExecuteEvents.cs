@@ -64,7 +64,15 @@ namespace UnityEngine.EventSystems
             List<T> handlers = GetHandlers<T>(target);
             foreach (T handler in handlers)
             {
-                functor(handler, eventData);
+                // As Unity's: an exception in a handler is logged and the input goes on.
+                try
+                {
+                    functor(handler, eventData);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
             return handlers.Count > 0;
         }

@@ -42,17 +42,25 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The coroutine that yields this waits for the reply in the frame it first checks it, so a run does
-        /// not depend on how fast frames go by against the wall clock (HttpClient times out after 10 s).
+        /// As on a device, a reply never arrives in the frame the request is yielded: the coroutine waits one frame,
+        /// then waits for the reply in the frame it checks it again, so a run does not depend on how fast frames go
+        /// by against the wall clock (HttpClient times out after 10 s).
         /// </summary>
         public override bool keepWaiting
         {
             get
             {
+                if (!m_waitedAFrame)
+                {
+                    m_waitedAFrame = true;
+                    return true;
+                }
                 Complete();
                 return false;
             }
         }
+
+        bool m_waitedAFrame;
 
         public string error
         {
