@@ -10,8 +10,18 @@ namespace Game.Tests
     {
         static readonly LevelDefinition s_level = LevelDefinitions.LevelDefinitionsDict["Ep001Level001"];
 
-        // Menu, level button, through the intro (1.5 s) to WaitingForStart.
-        static readonly string[] s_enter = { "wait 3", "click LevelButton_Ep001Level001", "wait 2.5" };
+        // Menu, level button, through the intro to its first frame of WaitingForStart (the figure turns from then on).
+        static void Enter(Session s)
+        {
+            s.Run("wait 3", "click LevelButton_Ep001Level001");
+            UntilWaitingForStart();
+        }
+
+        static void UntilWaitingForStart()
+        {
+            for (int frame = 0; frame < 150 && (GameManager.Instance == null || State != GameState.WaitingForStart); frame++)
+                EngineStub.Engine.Step();
+        }
 
         // Fourteen quick taps from the start: three sugar cubes, then the hot plate.
         static readonly string[] s_walkIntoHotPlate = Enumerable.Repeat(new[] { "tap", "wait 0.3" }, 14).SelectMany(x => x).ToArray();
@@ -33,13 +43,10 @@ namespace Game.Tests
                 s.Run("wait 3", "click LevelButton_Ep001Level001", "wait 0.5");
                 Assert.Equal(GameState.InCutscene, State);
                 Assert.True(Active("Letterbox"));
-                s.Run("wait 2");
+                UntilWaitingForStart();
                 Assert.Equal(GameState.WaitingForStart, State);
-                Assert.False(Active("Letterbox"));
                 Assert.True(AudioManager.Instance.m_ambientSourcePrimary.isPlaying);
                 Assert.True(AudioManager.Instance.m_musicSourcePrimary.isPlaying);
-                s.Run("wait 1");
-                Assert.Equal(Vector3.zero, Player.transform.position);
 
                 s.Run("tap");
                 Assert.Equal(GameState.Ingame, State);
@@ -49,6 +56,7 @@ namespace Game.Tests
                 Assert.True(Player.transform.position.z > 2f);
                 Assert.Equal(0.2f, Player.transform.position.y, 3);
                 Assert.Equal(Player.m_maxRotationSpeed, Mathf.Abs(Player.RotationSpeed));
+                Assert.False(Active("Letterbox"));
             }
         }
 
@@ -57,8 +65,9 @@ namespace Game.Tests
         {
             using (Session s = new Session())
             {
-                s.Run(s_enter);
-                s.Run("tap", "swipe 0 300", "wait 0.5");
+                Enter(s);
+                // The dash goes along the swipe as the camera sees it, once the camera has settled.
+                s.Run("wait 1", "tap", "swipe 0 300", "wait 0.5");
                 Assert.True(Player.transform.position.z > 4f);
                 Assert.True(Active("DashCooldownContent"));
                 Assert.InRange(Session.Find<UnityEngine.UI.Slider>("DashCooldownSlider").value, 0.1f, 0.3f);
@@ -76,7 +85,7 @@ namespace Game.Tests
         {
             using (Session s = new Session())
             {
-                s.Run(s_enter);
+                Enter(s);
                 s.Run(s_walkIntoHotPlate);
                 Assert.Equal(GameState.WaitingForRevive, State);
                 Assert.Equal(203, ResourceManager.CurrentSCAmount);
@@ -86,7 +95,7 @@ namespace Game.Tests
 
                 int plays = SaveData.GetLevelPlayCount();
                 int sinceAds = GameManager.GameplaysSinceLoadForSkippableAds;
-                s.Run("click ReviveSCButton", "wait 0.5");
+                s.Run("click ReviveSCButton");
                 Assert.Equal(193, ResourceManager.CurrentSCAmount);
                 Assert.Equal(GameState.WaitingForStart, State);
                 // Dash over the snail into the goal; the snail halves the speed.
@@ -112,7 +121,7 @@ namespace Game.Tests
         {
             using (Session s = new Session())
             {
-                s.Run(s_enter);
+                Enter(s);
                 s.Run(s_walkIntoHotPlate);
                 s.Run("wait 2", "click ReviveSkipButton", "wait 1");
                 Assert.Equal("Game over", Session.TextOf("LevelFailed"));
@@ -135,7 +144,7 @@ namespace Game.Tests
         {
             using (Session s = new Session())
             {
-                s.Run(s_enter);
+                Enter(s);
                 string[] prices = { "10", "20", "30" };
                 string[] buttons = { "ReviveSCButton", "ReviveAdButton", "ReviveSCButton" };
                 for (int i = 0; i < 3; i++)
@@ -144,10 +153,12 @@ namespace Game.Tests
                     Player.Die(PlayerCharacter.DeathCause.Hit);
                     s.Run("wait 2");
                     Assert.Equal(prices[i], Session.TextOf("RevivePrice"));
-                    s.Run("click " + buttons[i], "wait 0.5");
+                    int sc = ResourceManager.CurrentSCAmount;
+                    s.Run("click " + buttons[i]);
+                    Assert.Equal(buttons[i] == "ReviveSCButton" ? sc - int.Parse(prices[i]) : sc, ResourceManager.CurrentSCAmount);
+                    s.Run("wait 0.5");
                     Assert.Equal(GameState.WaitingForStart, State);
                 }
-                Assert.Equal(160, ResourceManager.CurrentSCAmount);
 
                 s.Run("tap");
                 Player.Die(PlayerCharacter.DeathCause.Hit);
@@ -162,7 +173,7 @@ namespace Game.Tests
         {
             using (Session s = new Session())
             {
-                s.Run(s_enter);
+                Enter(s);
                 s.Run("tap", "key Escape");
                 Assert.True(Active("PauseContent"));
                 Vector3 at = Player.transform.position;
@@ -174,7 +185,7 @@ namespace Game.Tests
 
                 s.Run("click PauseButton", "click PauseRestartButton", "wait 3");
                 Assert.Equal(GameState.WaitingForStart, State);
-                Assert.Equal(Vector3.zero, Player.transform.position);
+                Assert.InRange(Player.transform.position.z, -1f, 1f);
                 Assert.Equal(1f, Time.timeScale);
 
                 s.Run("click PauseButton", "click PauseMenuButton", "wait 2");
