@@ -69,10 +69,9 @@ namespace Example
             return page;
         }
 
-        /// <summary>The share service (kept across loads: it takes the game over screenshot) and the social buttons.</summary>
+        /// <summary>The share and social buttons (the share service is a persistent manager of Init).</summary>
         static void ShareAndSocial(Transform canvas)
         {
-            Example.Build.Add<ShareToServices>("ShareToServices");
             Example.Build.Button("ButtonShare", canvas, () => ShareToServices.Instance.Share(), "Share");
             Example.Build.Button("ButtonAchievements", canvas, null, "Achievements").gameObject.AddComponent<SocialButton>().m_type = SocialButton.Type.Achievements;
             Example.Build.Button("ButtonLeaderboards", canvas, null, "Leaderboards").gameObject.AddComponent<SocialButton>().m_type = SocialButton.Type.Leaderboards;
