@@ -69,18 +69,5 @@ namespace UnityEngine.UI.Extensions
                 scrollRect.horizontalNormalizedPosition = count > 1 ? m_currentScreen / (float)(count - 1) : 0f;
             }
         }
-
-        /// <summary>Drag start as the pointer would give it (the start may call it; nothing routes pointer drags here).</summary>
-        public void OnBeginDrag(EventSystems.PointerEventData eventData)
-        {
-            IsDragging = true;
-            OnDragBegin?.Invoke();
-        }
-
-        public void OnEndDrag(EventSystems.PointerEventData eventData)
-        {
-            IsDragging = false;
-            OnDragEnd?.Invoke();
-        }
     }
 }

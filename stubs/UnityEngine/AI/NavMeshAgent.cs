@@ -4,8 +4,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         float m_speed = 3.5f;
-        float m_angularSpeed = 120f;
-        float m_acceleration = 8f;
         float m_stoppingDistance;
         bool m_updateRotation = true;
         bool m_isStopped;
@@ -14,42 +12,12 @@ namespace UnityEngine.AI
         Vector3 m_velocity;
 
         public float speed { get { return m_speed; } set { m_speed = value; } }
-        public float angularSpeed { get { return m_angularSpeed; } set { m_angularSpeed = value; } }
-        public float acceleration { get { return m_acceleration; } set { m_acceleration = value; } }
-        public float stoppingDistance { get { return m_stoppingDistance; } set { m_stoppingDistance = value; } }
-        public bool updateRotation { get { return m_updateRotation; } set { m_updateRotation = value; } }
-        public bool isStopped { get { return m_isStopped; } set { m_isStopped = value; } }
-        public bool hasPath { get { return m_hasPath; } }
         public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
-
-        public Vector3 destination
-        {
-            get { return m_hasPath ? m_destination : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public float remainingDistance
-        {
-            get { return m_hasPath ? Vector3.Distance(transform.position, m_destination) : 0f; }
-        }
 
         public bool SetDestination(Vector3 target)
         {
             m_destination = target;
             m_hasPath = true;
-            return true;
-        }
-
-        public void ResetPath()
-        {
-            m_hasPath = false;
-            m_velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
             return true;
         }
 

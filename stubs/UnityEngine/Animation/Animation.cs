@@ -94,20 +94,11 @@ namespace UnityEngine
             States.Add(new AnimationState(this, clip, newName));
         }
 
-        public void RemoveClip(string clipName)
-        {
-            AnimationState s = Find(clipName);
-            if (s != null)
-                States.Remove(s);
-        }
-
         public AnimationClip GetClip(string name)
         {
             AnimationState s = Find(name);
             return s != null ? s.clip : null;
         }
-
-        public int GetClipCount() { return States.Count; }
 
         public bool Play()
         {
@@ -144,7 +135,6 @@ namespace UnityEngine
         }
 
         // No blending here: the target plays at once like Play.
-        public void CrossFade(string animation) { Play(animation); }
 
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
@@ -154,28 +144,6 @@ namespace UnityEngine
             List<AnimationState> states = States;
             for (int i = 0; i < states.Count; i++)
                 StopState(states[i]);
-        }
-
-        public void Stop(string name)
-        {
-            m_touched = true;
-            AnimationState s = Find(name);
-            if (s != null)
-                StopState(s);
-        }
-
-        public void Rewind()
-        {
-            List<AnimationState> states = States;
-            for (int i = 0; i < states.Count; i++)
-                states[i].time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null)
-                s.time = 0f;
         }
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(States).GetEnumerator(); }

@@ -17,15 +17,7 @@ namespace UnityEngine
             set { m_length = value < 0f ? 0f : value; }
         }
 
-        public float frameRate = 60f;
-        public bool legacy = true;
         public WrapMode wrapMode = WrapMode.Default;
-
-        public AnimationEvent[] events
-        {
-            get { return (AnimationEvent[])m_events.Clone(); }
-            set { m_events = value == null ? new AnimationEvent[0] : (AnimationEvent[])value.Clone(); SortEvents(); }
-        }
 
         internal AnimationEvent[] EventsNoCopy { get { return m_events; } }
 

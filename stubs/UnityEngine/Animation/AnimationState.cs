@@ -14,7 +14,6 @@ namespace UnityEngine
         public float speed = 1f;
         public float weight;
         public WrapMode wrapMode = WrapMode.Default;
-        public int layer;
 
         internal AnimationState(Animation owner, AnimationClip clip, string name)
         {
@@ -37,12 +36,6 @@ namespace UnityEngine
         {
             get { return m_time; }
             set { m_time = value; m_inclusiveStart = false; }
-        }
-
-        public float normalizedTime
-        {
-            get { float l = length; return l > 0f ? m_time / l : 0f; }
-            set { time = value * length; }
         }
 
         public bool enabled

@@ -10,9 +10,6 @@ namespace UnityEngine
         AudioClip() { }
 
         public float length { get { return m_frequency > 0 ? (float)m_samples / m_frequency : 0f; } }
-        public int samples { get { return m_samples; } }
-        public int channels { get { return m_channels; } }
-        public int frequency { get { return m_frequency; } }
 
         // AudioClip.Create("x", 44100 * 2, 1, 44100, false) makes a 2 s clip.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)

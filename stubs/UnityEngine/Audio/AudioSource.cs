@@ -23,13 +23,6 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode { get; set; } = AudioRolloffMode.Logarithmic;
         public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
-        public int priority { get; set; } = 128;
-
-        public float time
-        {
-            get { return m_time; }
-            set { m_time = value < 0f ? 0f : value; }
-        }
 
         public bool isPlaying
         {
@@ -50,12 +43,6 @@ namespace UnityEngine
             m_delay = 0f;
         }
 
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            m_delay = delay > 0f ? delay : 0f;
-        }
-
         public void Stop()
         {
             m_touched = true;
@@ -65,12 +52,6 @@ namespace UnityEngine
             m_delay = 0f;
             m_oneShotLeft = 0f;
         }
-
-        public void Pause() { m_paused = true; }
-
-        public void UnPause() { m_paused = false; }
-
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {

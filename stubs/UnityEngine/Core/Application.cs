@@ -19,9 +19,6 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
-
         public static RuntimePlatform platform
         {
             get
@@ -31,10 +28,6 @@ namespace UnityEngine
                 return !string.IsNullOrEmpty(setting) && Enum.TryParse(setting, out p) ? p : RuntimePlatform.Android;
             }
         }
-
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
-
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
 
         public static string persistentDataPath
         {
@@ -46,21 +39,11 @@ namespace UnityEngine
             }
         }
 
-        public static string dataPath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
-
-        public static string version { get { return "1.0"; } }
-
-        public static string identifier { get { return "com.game.app"; } }
-
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-
         public static void Quit()
         {
             Debug.Log("Application.Quit");
             EngineStub.Engine.QuitRequested = true;
         }
-
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {

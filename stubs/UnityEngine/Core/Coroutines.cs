@@ -134,39 +134,6 @@ namespace EngineStub
                 Finish(routine);
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_running.ToArray())
-            {
-                if (c.m_owner == owner && c.m_root == routine)
-                    Finish(c);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine c in s_running.ToArray())
-            {
-                if (c.m_owner == owner && Matches(c, name))
-                    Finish(c);
-            }
-        }
-
-        static bool Matches(Coroutine c, string name)
-        {
-            return c.m_methodName == name || (name == "Invoke:" && c.m_methodName != null && c.m_methodName.StartsWith(name));
-        }
-
-        internal static bool IsRunning(MonoBehaviour owner, string name)
-        {
-            foreach (Coroutine c in s_running)
-            {
-                if (c.m_owner == owner && !c.m_done && Matches(c, name))
-                    return true;
-            }
-            return false;
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine c in s_running.ToArray())

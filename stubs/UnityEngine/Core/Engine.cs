@@ -9,7 +9,6 @@ namespace EngineStub
     public static class Engine
     {
         static readonly List<GameObject> s_objects = new List<GameObject>();
-        static readonly List<string> s_sceneOrder = new List<string>();
         static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         static readonly List<KeyValuePair<string, UnityEngine.Object>> s_resources = new List<KeyValuePair<string, UnityEngine.Object>>();
         static readonly List<KeyValuePair<UnityEngine.Object, float>> s_destroyQueue = new List<KeyValuePair<UnityEngine.Object, float>>();
@@ -24,18 +23,12 @@ namespace EngineStub
 
         public static string ActiveScene { get; private set; }
 
-        public static float FrameStep { get { return Time.FrameStep; } }
-
         #region Registration (the start)
 
         public static void RegisterScene(string name, Action build)
         {
-            if (!s_scenes.ContainsKey(name))
-                s_sceneOrder.Add(name);
             s_scenes[name] = build;
         }
-
-        public static bool HasScene(string name) { return s_scenes.ContainsKey(name); }
 
         public static void RegisterResource(string path, UnityEngine.Object asset)
         {
@@ -69,10 +62,6 @@ namespace EngineStub
                     yield return pair.Value;
             }
         }
-
-        internal static int SceneIndex(string name) { return s_sceneOrder.IndexOf(name); }
-
-        internal static string SceneName(int index) { return index >= 0 && index < s_sceneOrder.Count ? s_sceneOrder[index] : null; }
 
         #endregion
 

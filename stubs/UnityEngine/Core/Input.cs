@@ -14,9 +14,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool multiTouchEnabled { get; set; }
-        public static int touchCount { get { return 0; } }
-        public static bool anyKey { get { return s_keysHeld.Count > 0 || s_held[0] || s_held[1] || s_held[2]; } }
-        public static bool anyKeyDown { get { return s_keysDown.Count > 0 || s_down[0] || s_down[1] || s_down[2]; } }
 
         public static bool GetMouseButton(int button) { return s_held[button]; }
         public static bool GetMouseButtonDown(int button) { return s_down[button]; }

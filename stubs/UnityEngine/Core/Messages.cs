@@ -39,11 +39,6 @@ namespace EngineStub
             return found;
         }
 
-        internal static bool Has(Component target, string name)
-        {
-            return Find(target.GetType(), name, false) != null;
-        }
-
         /// <summary>Calls the message on one component; an exception is logged, as the engine does, and the frame goes on.</summary>
         internal static object Invoke(Component target, string name, object arg)
         {

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         internal bool m_startCalled;
 
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Coroutines.Start(this, routine, null);
@@ -31,42 +29,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
 
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
-
-        public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
-
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeRoutine(methodName, time, -1f));
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            StartCoroutine(InvokeRoutine(methodName, time, repeatRate));
-        }
-
-        public void CancelInvoke() { Coroutines.Stop(this, "Invoke:"); }
-
-        public void CancelInvoke(string methodName) { Coroutines.Stop(this, "Invoke:" + methodName); }
-
-        public bool IsInvoking(string methodName) { return Coroutines.IsRunning(this, "Invoke:" + methodName); }
-
-        IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
-        {
-            Coroutines.Current.m_methodName = "Invoke:" + methodName;
-            if (time > 0f)
-                yield return new WaitForSeconds(time);
-            do
-            {
-                Messages.Invoke(this, methodName, null);
-                if (repeatRate >= 0f)
-                    yield return new WaitForSeconds(repeatRate);
-            }
-            while (repeatRate >= 0f);
-        }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

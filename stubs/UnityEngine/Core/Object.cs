@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool m_destroyed;
         string m_name = "";
 
-        public HideFlags hideFlags;
-
         public string name
         {
             get { return GetName(); }
@@ -58,25 +56,9 @@ namespace UnityEngine
 
         #region Instantiate
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null, null); }
-
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, null, null); }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, null, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, position, rotation); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, position, rotation); }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null, null); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, null, null); }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Cloner.Clone(original, parent, null, null); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, null, position, rotation); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Cloner.Clone(original, parent, position, rotation); }
 
         #endregion
 
@@ -90,15 +72,6 @@ namespace UnityEngine
                 return;
             Engine.ScheduleDestroy(obj, t);
         }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-                return;
-            Engine.DestroyNow(obj);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -115,21 +88,9 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindLive(type, false))
-                return o;
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return new List<T>(Engine.FindLive<T>(false)).ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Engine.FindLive(type, false)).ToArray();
         }
 
         #endregion

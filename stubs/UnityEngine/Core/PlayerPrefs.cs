@@ -68,8 +68,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { Store d = Data; return d.Ints.ContainsKey(key) || d.Floats.ContainsKey(key) || d.Strings.ContainsKey(key); }
 
-        public static void DeleteKey(string key) { Remove(Data, key); Save(); }
-
         public static void DeleteAll() { s_store = new Store(); s_path = FilePath; Save(); }
     }
 }

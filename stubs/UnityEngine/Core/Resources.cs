@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
         public static Object Load(string path, Type type)
         {
             foreach (Object o in Engine.ResourcesAt(path, false))
@@ -31,9 +29,5 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-
-        public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
-
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
     }
 }

@@ -6,12 +6,9 @@ namespace UnityEngine
         public static int width { get; internal set; } = 1080;
         public static int height { get; internal set; } = 1920;
         public static float dpi { get { return 320f; } }
-        public static int sleepTimeout { get; set; }
     }
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 }

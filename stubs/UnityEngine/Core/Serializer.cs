@@ -52,9 +52,12 @@ namespace EngineStub
                 object value = null;
                 if (t.IsArray && t.GetArrayRank() == 1)
                     value = Array.CreateInstance(t.GetElementType(), 0);
-                else if (IsSerializableClass(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                else if (IsSerializableClass(t))
                 {
-                    value = Activator.CreateInstance(t, true);
+                    // As the engine does, a class without a parameterless constructor is made without one.
+                    value = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                        ? Activator.CreateInstance(t, true)
+                        : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
                     if (!(value is System.Collections.IList))
                         Fill(value, depth + 1);
                 }

@@ -7,15 +7,12 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = FrameStep;
-        public static float maximumDeltaTime = 0.3333333f;
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedUnscaledDeltaTime { get { return FrameStep; } }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; internal set; }

@@ -6,7 +6,6 @@ namespace UnityEngine.EventSystems
         private static EventSystem s_Current;
 
         [SerializeField] private int m_DragThreshold = 10;
-        private GameObject m_CurrentSelected;
 
         public static EventSystem current
         {
@@ -20,23 +19,7 @@ namespace UnityEngine.EventSystems
             set { m_DragThreshold = value; }
         }
 
-        public GameObject currentSelectedGameObject => m_CurrentSelected;
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            m_CurrentSelected = selected;
-        }
-
         // The host decides whether the pointer is over UI (PointerSim.OverGameObject).
-        public bool IsPointerOverGameObject()
-        {
-            return PointerSim.OverGameObject;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return PointerSim.OverGameObject;
-        }
 
         protected virtual void OnEnable()
         {

@@ -10,20 +10,10 @@ namespace UnityEngine.EventSystems
         private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = (h, d) => h.OnPointerDown(ValidateEventData<PointerEventData>(d));
         private static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = (h, d) => h.OnPointerUp(ValidateEventData<PointerEventData>(d));
         private static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
-        private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = (h, d) => h.OnPointerEnter(ValidateEventData<PointerEventData>(d));
-        private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler = (h, d) => h.OnPointerExit(ValidateEventData<PointerEventData>(d));
-        private static readonly EventFunction<IBeginDragHandler> s_BeginDragHandler = (h, d) => h.OnBeginDrag(ValidateEventData<PointerEventData>(d));
-        private static readonly EventFunction<IDragHandler> s_DragHandler = (h, d) => h.OnDrag(ValidateEventData<PointerEventData>(d));
-        private static readonly EventFunction<IEndDragHandler> s_EndDragHandler = (h, d) => h.OnEndDrag(ValidateEventData<PointerEventData>(d));
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler => s_PointerDownHandler;
         public static EventFunction<IPointerUpHandler> pointerUpHandler => s_PointerUpHandler;
         public static EventFunction<IPointerClickHandler> pointerClickHandler => s_PointerClickHandler;
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler => s_PointerEnterHandler;
-        public static EventFunction<IPointerExitHandler> pointerExitHandler => s_PointerExitHandler;
-        public static EventFunction<IBeginDragHandler> beginDragHandler => s_BeginDragHandler;
-        public static EventFunction<IDragHandler> dragHandler => s_DragHandler;
-        public static EventFunction<IEndDragHandler> endDragHandler => s_EndDragHandler;
 
         public static T ValidateEventData<T>(BaseEventData data) where T : class
         {

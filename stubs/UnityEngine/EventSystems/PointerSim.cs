@@ -4,7 +4,6 @@ namespace UnityEngine.EventSystems
     public static class PointerSim
     {
         // What EventSystem.IsPointerOverGameObject() answers; the host sets it.
-        public static bool OverGameObject;
 
         private static PointerEventData NewData(GameObject go)
         {

@@ -20,20 +20,10 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void RemoveCall(Delegate call)
-        {
-            Calls.Remove(call);
-        }
-
         // A snapshot, so listeners may add or remove listeners while the event runs.
         protected Delegate[] GetCalls()
         {
             return Calls.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
         }
     }
 }

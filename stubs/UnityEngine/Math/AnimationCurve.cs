@@ -30,10 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public int length { get { return Keys.Length; } }
-
-        public Keyframe this[int index] { get { return Keys[index]; } }
-
         private Keyframe[] Keys
         {
             get
@@ -60,25 +56,6 @@ namespace UnityEngine
                 }
             }
             return k[k.Length - 1].value;
-        }
-
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            Keyframe[] k = Keys;
-            int index = 0;
-            while (index < k.Length && k[index].time < key.time) index++;
-            if (index < k.Length && k[index].time == key.time) return -1;
-            Keyframe[] copy = new Keyframe[k.Length + 1];
-            Array.Copy(k, 0, copy, 0, index);
-            copy[index] = key;
-            Array.Copy(k, index, copy, index + 1, k.Length - index);
-            m_Keys = copy;
-            return index;
         }
     }
 }

@@ -17,34 +17,6 @@ namespace UnityEngine
             m_AlphaKeys = new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
         }
 
-        public GradientColorKey[] colorKeys
-        {
-            get { return m_ColorKeys == null ? new GradientColorKey[0] : (GradientColorKey[])m_ColorKeys.Clone(); }
-            set
-            {
-                GradientColorKey[] copy = value == null ? new GradientColorKey[0] : (GradientColorKey[])value.Clone();
-                Array.Sort(copy, (a, b) => a.time.CompareTo(b.time));
-                m_ColorKeys = copy;
-            }
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return m_AlphaKeys == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-            set
-            {
-                GradientAlphaKey[] copy = value == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])value.Clone();
-                Array.Sort(copy, (a, b) => a.time.CompareTo(b.time));
-                m_AlphaKeys = copy;
-            }
-        }
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
         public Color Evaluate(float time)
         {
             Color c = EvaluateColor(m_ColorKeys, time);

@@ -31,16 +31,6 @@ namespace UnityEngine
 
         public string url { get; private set; }
 
-        public bool isDone
-        {
-            get { return m_task.IsCompleted; }
-        }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
         /// <summary>
         /// As on a device, a reply never arrives in the frame the request is yielded: the coroutine waits one frame,
         /// then waits for the reply in the frame it checks it again, so a run does not depend on how fast frames go

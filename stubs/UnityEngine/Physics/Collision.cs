@@ -12,8 +12,6 @@ namespace UnityEngine
             m_normal = normal;
         }
 
-        public Vector3 point { get { return m_point; } }
-
         // Points from the other collider toward the receiver.
         public Vector3 normal { get { return m_normal; } }
     }
@@ -34,11 +32,7 @@ namespace UnityEngine
         }
 
         public Collider collider { get { return m_collider; } }
-        public Rigidbody rigidbody { get { return m_rigidbody; } }
         public GameObject gameObject { get { return m_collider != null ? m_collider.gameObject : null; } }
-        public Transform transform { get { return m_collider != null ? m_collider.transform : null; } }
         public ContactPoint[] contacts { get { return m_contacts; } }
-        public int contactCount { get { return m_contacts.Length; } }
-        public Vector3 relativeVelocity { get { return m_relativeVelocity; } }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         // Colliders this close count as touching for OnCollisionStay (Unity's default contactOffset).
         const float k_contactOffset = 0.01f;
@@ -33,24 +32,6 @@ namespace UnityEngine
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Cast(origin, radius, direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            List<Collider> result = new List<Collider>();
-            Vector3 sphereHalf = new Vector3(radius, radius, radius);
-            foreach (Collider c in LiveColliders())
-            {
-                if (!InMask(c, layerMask) || (c.isTrigger && !queriesHitTriggers))
-                    continue;
-                bool sphere;
-                Vector3 center, half, normal, point;
-                float depth;
-                c.GetShape(out sphere, out center, out half);
-                if (Contact(true, position, sphereHalf, sphere, center, half, out normal, out depth, out point) && depth >= 0f)
-                    result.Add(c);
-            }
-            return result.ToArray();
         }
 
         // A ray (radius 0) or swept sphere. Colliders the cast starts inside are not hit, as in Unity.

@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
         public Vector3 angularVelocity { get { return m_angularVelocity; } set { m_angularVelocity = value; } }
-        public float mass { get { return m_mass; } set { m_mass = value > 1e-7f ? value : 1e-7f; } }
         public float drag { get { return m_drag; } set { m_drag = value; } }
         public float angularDrag { get { return m_angularDrag; } set { m_angularDrag = value; } }
         public bool useGravity { get { return m_useGravity; } set { m_useGravity = value; } }
@@ -30,12 +29,6 @@ namespace UnityEngine
         public RigidbodyConstraints constraints { get { return m_constraints; } set { m_constraints = value; } }
         public RigidbodyInterpolation interpolation { get { return m_interpolation; } set { m_interpolation = value; } }
         public CollisionDetectionMode collisionDetectionMode { get { return m_collisionDetectionMode; } set { m_collisionDetectionMode = value; } }
-
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {

@@ -6,10 +6,6 @@ namespace UnityEngine
         // Replaced on each change, never written in place, so a clone sharing the array is unaffected.
         Vector3[] m_positions = new Vector3[2];
 
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; } = 1f;
-        public bool useWorldSpace { get; set; } = true;
-
         public int positionCount
         {
             get { return m_positions.Length; }
@@ -33,11 +29,6 @@ namespace UnityEngine
             m_positions = next;
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            return index >= 0 && index < m_positions.Length ? m_positions[index] : Vector3.zero;
-        }
-
         // Sets as many points as both the line and the array have; positionCount stays.
         public void SetPositions(Vector3[] positions)
         {
@@ -46,15 +37,6 @@ namespace UnityEngine
             Vector3[] next = (Vector3[])m_positions.Clone();
             System.Array.Copy(positions, next, System.Math.Min(next.Length, positions.Length));
             m_positions = next;
-        }
-
-        public int GetPositions(Vector3[] positions)
-        {
-            if (positions == null)
-                return 0;
-            int n = System.Math.Min(positions.Length, m_positions.Length);
-            System.Array.Copy(m_positions, positions, n);
-            return n;
         }
     }
 }

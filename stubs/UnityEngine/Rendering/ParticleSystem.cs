@@ -8,13 +8,11 @@ namespace UnityEngine
             Vector3 m_position;
             Vector3 m_velocity;
             float m_remainingLifetime;
-            float m_startLifetime;
             float m_startSize;
 
             public Vector3 position { get { return m_position; } set { m_position = value; } }
             public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
             public float remainingLifetime { get { return m_remainingLifetime; } set { m_remainingLifetime = value; } }
-            public float startLifetime { get { return m_startLifetime; } set { m_startLifetime = value; } }
             public float startSize { get { return m_startSize; } set { m_startSize = value; } }
         }
 
@@ -30,15 +28,9 @@ namespace UnityEngine
         public float duration { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float startLifetime { get; set; } = 1f;
-        public float startSize { get; set; } = 1f;
 
         public bool isPlaying { get { return m_playing && !m_paused; } }
-        public bool isPaused { get { return m_paused; } }
-        public bool isStopped { get { return !m_playing && !m_paused && m_particles.Length == 0; } }
-        public bool isEmitting { get { return m_playing && !m_paused; } }
         public int particleCount { get { return m_particles.Length; } }
-        public float time { get { return m_time; } set { m_time = value; } }
 
         public void Play() { Play(true); }
 
@@ -62,35 +54,6 @@ namespace UnityEngine
             m_playing = false;
             m_paused = false;
             m_time = 0f;
-        }
-
-        public void Pause() { Pause(true); }
-
-        public void Pause(bool withChildren)
-        {
-            if (m_playing)
-                m_paused = true;
-        }
-
-        public void Clear() { Clear(true); }
-
-        public void Clear(bool withChildren) { m_particles = new Particle[0]; }
-
-        public void Emit(int count)
-        {
-            if (count <= 0)
-                return;
-            Particle[] next = new Particle[m_particles.Length + count];
-            System.Array.Copy(m_particles, next, m_particles.Length);
-            Vector3 pos = transform.position;
-            for (int i = m_particles.Length; i < next.Length; i++)
-            {
-                next[i].position = pos;
-                next[i].startLifetime = startLifetime;
-                next[i].remainingLifetime = startLifetime;
-                next[i].startSize = startSize;
-            }
-            m_particles = next;
         }
 
         public int GetParticles(Particle[] particles)

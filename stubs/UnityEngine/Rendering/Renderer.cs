@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
 
-        public bool isVisible { get { return enabled && gameObject != null && gameObject.activeInHierarchy; } }
-
         public Material sharedMaterial
         {
             get { return m_sharedMaterials.Length > 0 ? m_sharedMaterials[0] : null; }
@@ -23,12 +21,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_sharedMaterials.Clone(); }
-            set { m_sharedMaterials = value == null ? new Material[0] : (Material[])value.Clone(); m_instanceOwner = null; }
-        }
-
         // Reading material gives this renderer its own copy of the shared material, as Unity does.
         public Material material
         {
@@ -38,16 +30,6 @@ namespace UnityEngine
                 return m_sharedMaterials[0];
             }
             set { sharedMaterial = value; }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                Instance();
-                return (Material[])m_sharedMaterials.Clone();
-            }
-            set { sharedMaterials = value; }
         }
 
         void Instance()

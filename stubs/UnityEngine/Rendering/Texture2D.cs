@@ -15,8 +15,6 @@ namespace UnityEngine
             Allocate(width, height);
         }
 
-        public TextureFormat format { get { return m_format; } }
-
         void Allocate(int width, int height)
         {
             m_width = width < 0 ? 0 : width;
@@ -30,12 +28,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            m_format = format;
-            return Resize(width, height);
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_width || y >= m_height)
@@ -45,16 +37,6 @@ namespace UnityEngine
             m_pixels[i + 1] = ToByte(color.g);
             m_pixels[i + 2] = ToByte(color.b);
             m_pixels[i + 3] = ToByte(color.a);
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (m_width == 0 || m_height == 0)
-                return new Color(0f, 0f, 0f, 0f);
-            x = x < 0 ? 0 : (x >= m_width ? m_width - 1 : x);
-            y = y < 0 ? 0 : (y >= m_height ? m_height - 1 : y);
-            int i = (y * m_width + x) * 4;
-            return new Color(m_pixels[i] / 255f, m_pixels[i + 1] / 255f, m_pixels[i + 2] / 255f, m_pixels[i + 3] / 255f);
         }
 
         static byte ToByte(float v)
@@ -67,7 +49,6 @@ namespace UnityEngine
         }
 
         // There is no screen: the region read is opaque black.
-        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
 
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
@@ -81,10 +62,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-
-        public void Apply(bool updateMipmaps) { }
-
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         public byte[] EncodeToPNG()
         {
@@ -100,7 +77,5 @@ namespace UnityEngine
             Allocate(w, h);
             return true;
         }
-
-        public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
     }
 }

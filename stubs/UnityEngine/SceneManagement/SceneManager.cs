@@ -7,9 +7,6 @@ namespace UnityEngine.SceneManagement
     {
         internal string m_name;
         public string name { get { return m_name; } }
-        public bool isLoaded { get { return m_name != null; } }
-        public int buildIndex { get { return Engine.SceneIndex(m_name); } }
-        public bool IsValid() { return m_name != null; }
     }
 
     public enum LoadSceneMode { Single = 0, Additive = 1 }
@@ -19,14 +16,5 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene { m_name = Engine.ActiveScene }; }
 
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
-
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(Engine.SceneName(sceneBuildIndex)); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return Engine.RequestScene(sceneName);
-        }
     }
 }

@@ -10,9 +10,5 @@ namespace UnityEngine
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
-        public int sortingOrder;
-        public bool overrideSorting;
-        public Camera worldCamera;
     }
 }
