@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -134,88 +133,13 @@ namespace StubServerHost
             return routes;
         }
 
-        /// <summary>A white RGB PNG of the given size.</summary>
+        /// <summary>A white PNG of the given size, written by the engine stand-in's PNG encoder.</summary>
         static byte[] BlankPng(int width, int height)
         {
-            int stride = width * 3 + 1;
-            byte[] raw = new byte[stride * height];
-            for (int y = 0; y < height; y++)
-            {
-                raw[y * stride] = 0; // filter: none
-                for (int i = 1; i < stride; i++)
-                {
-                    raw[y * stride + i] = 0xFF;
-                }
-            }
-
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
-
-            byte[] header = new byte[13];
-            WriteBigEndian(header, 0, width);
-            WriteBigEndian(header, 4, height);
-            header[8] = 8;  // bit depth
-            header[9] = 2;  // colour type: RGB
-            WriteChunk(png, "IHDR", header);
-            WriteChunk(png, "IDAT", Zlib(raw));
-            WriteChunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static byte[] Zlib(byte[] data)
-        {
-            MemoryStream output = new MemoryStream();
-            output.WriteByte(0x78);
-            output.WriteByte(0x01);
-            using (DeflateStream deflate = new DeflateStream(output, CompressionLevel.Optimal, true))
-            {
-                deflate.Write(data, 0, data.Length);
-            }
-
-            uint a = 1;
-            uint b = 0;
-            foreach (byte d in data)
-            {
-                a = (a + d) % 65521;
-                b = (b + a) % 65521;
-            }
-            byte[] adler = new byte[4];
-            WriteBigEndian(adler, 0, (int)((b << 16) | a));
-            output.Write(adler, 0, 4);
-            return output.ToArray();
-        }
-
-        static void WriteChunk(Stream stream, string type, byte[] data)
-        {
-            byte[] length = new byte[4];
-            WriteBigEndian(length, 0, data.Length);
-            stream.Write(length, 0, 4);
-
-            byte[] typeAndData = new byte[4 + data.Length];
-            Encoding.ASCII.GetBytes(type, 0, 4, typeAndData, 0);
-            Buffer.BlockCopy(data, 0, typeAndData, 4, data.Length);
-            stream.Write(typeAndData, 0, typeAndData.Length);
-
-            uint crc = 0xFFFFFFFF;
-            foreach (byte d in typeAndData)
-            {
-                crc ^= d;
-                for (int k = 0; k < 8; k++)
-                {
-                    crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-                }
-            }
-            byte[] crcBytes = new byte[4];
-            WriteBigEndian(crcBytes, 0, (int)(crc ^ 0xFFFFFFFF));
-            stream.Write(crcBytes, 0, 4);
-        }
-
-        static void WriteBigEndian(byte[] data, int offset, int value)
-        {
-            data[offset] = (byte)(value >> 24);
-            data[offset + 1] = (byte)(value >> 16);
-            data[offset + 2] = (byte)(value >> 8);
-            data[offset + 3] = (byte)value;
+            byte[] rgba = new byte[width * height * 4];
+            for (int i = 0; i < rgba.Length; i++)
+                rgba[i] = 0xFF;
+            return UnityEngine.PngCodec.Encode(width, height, rgba);
         }
     }
 }
