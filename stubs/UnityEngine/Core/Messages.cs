@@ -8,13 +8,13 @@ namespace EngineStub
 {
     internal static class Messages
     {
-        static readonly Dictionary<string, MethodInfo> s_cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> s_cache = new Dictionary<(Type, string, bool), MethodInfo>();
 
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         internal static MethodInfo Find(Type type, string name, bool withArgument)
         {
-            string key = type.AssemblyQualifiedName + "|" + name + "|" + withArgument;
+            var key = (type, name, withArgument);
             MethodInfo found;
             if (s_cache.TryGetValue(key, out found))
                 return found;
