@@ -17,7 +17,7 @@ namespace Example
             Example.Build.Add<TimeManager>("TimeManager");
             Example.Build.Add<ResourceManager>("ResourceManager");
             Example.Build.Add<ShareToServices>("ShareToServices");
-            Example.Build.Add<CrossPromotion>("CrossPromotion").ID = "SillyWalks";
+            Example.Build.Add<CrossPromotion>("CrossPromotion").ID = "ThisGame";
             Example.Build.Add<CharacterLibrary>("CharacterLibrary").Characters = Characters.LibraryItems();
             Audio(null);
             Example.Build.Add<GameInit>("GameInit");
