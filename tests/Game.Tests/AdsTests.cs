@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 7: remote switches, rewarded ads, store, cross promotion, screenshot and share.</summary>
+    /// <summary>Remote switches, rewarded ads, store, cross promotion, screenshot and share.</summary>
     public class AdsTests
     {
         /// <summary>The process-wide statics as a fresh launch of the app has them (earlier sessions ran in this process).</summary>

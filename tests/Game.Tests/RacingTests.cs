@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 6: the racing menu and a race on the first track, through the start.</summary>
+    /// <summary>The racing menu and a race on the first track, through the start.</summary>
     public class RacingTests
     {
         const string Track = "RacingEp001Level001";
