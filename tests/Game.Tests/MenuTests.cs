@@ -48,6 +48,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ScSurvivesARestartThroughPlayerPrefs()
+        {
+            string prefs;
+            using (Session first = new Session())
+            {
+                prefs = first.PrefsFile;
+                ResourceManager.AddSC(5);
+                Assert.True(ResourceManager.HasEnoughSC(ResourceManager.CurrentSCAmount));
+            }
+            int saved;
+            using (new Session(prefs))
+            {
+                saved = ResourceManager.CurrentSCAmount;
+                ResourceManager.DeductSC(saved);
+                Assert.Equal(0, ResourceManager.CurrentSCAmount);
+            }
+            Assert.True(saved >= 5);
+        }
+
+        [Fact]
         public void AnUnlockedLevelStartsThroughTheLoadingScreenAndALockedOneDoesNot()
         {
             using (Session session = new Session())
