@@ -24,27 +24,12 @@ namespace Example
         {
             LevelScene.Level level = LevelScene.Basics(Scene);
             LevelScene.Ground(level, "GroundBack", new Vector3(0f, -0.5f, -6f), new Vector3(LevelScene.GroundWidth, 1f, 8f));
-            CoffeeCup(level, new Vector3(0f, 0.5f, 2f));
+            LevelScene.CoffeeCup(level, new Vector3(0f, 0.5f, 2f));
             SugarBowl(level, new Vector3(0f, 0.5f, 3.5f), new Vector3(0f, 1f, 6.5f));
             Enemy(level, new Vector3(0f, 0f, -8.5f), new Vector3(0f, 0f, -5f));
             LevelScene.Ground(level, "GroundArena", new Vector3(0f, -0.5f, 16f), new Vector3(LevelScene.GroundWidth, 1f, 4f));
             EnemyFollower boss = Boss(level, new Vector3(2.5f, 0f, 13.5f), new Vector3(0f, 0.5f, 11.9f), new Vector3(0f, 0.5f, 16f));
             BossCutscene(level, new Vector3(0f, 1f, 7.5f), boss);
-        }
-
-        /// <summary>1. Breaks only under a dash, with an explosion; it is the level's Dash mission object.</summary>
-        static void CoffeeCup(LevelScene.Level level, Vector3 position)
-        {
-            GameObject cup = Example.Build.Box("CoffeeCup", position, new Vector3(1.5f, 1f, 1f), level.Root, true);
-            DestroyableObject destroyable = cup.AddComponent<DestroyableObject>();
-            destroyable.m_type = DestroyableObject.DestroyType.OnlySpecial;
-            destroyable.m_missionObjectType = MissionSubType.Dash_CoffeeCup;
-            destroyable.m_destroyOnBreak = true;
-            destroyable.m_explosionEffectPrefab = Example.Build.Prefab("CoffeeCupExplosion", go =>
-            {
-                go.AddComponent<ExplosionEffect>().m_explosionAudio = Example.Build.Sound("CoffeeCupBreak");
-                Example.Build.Go("Shards", go.transform).AddComponent<ParticleSystem>().playOnAwake = false;
-            }).GetComponent<ExplosionEffect>();
         }
 
         /// <summary>4. Picked up by walking into it; the gate takes only the carried bowl, then the carry ends.</summary>

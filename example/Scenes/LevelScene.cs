@@ -7,7 +7,7 @@ namespace Example
 {
     /// <summary>
     /// The story levels: the basics every level has (ground, player, camera rig with its intro, managers, goal,
-    /// in-game UI) and the first level's course on top (sugar cubes, a snail, a hazard).
+    /// in-game UI) and the first level's course on top (sugar cubes, a hazard, a coffee cup, a snail).
     /// The level runs along +z from the player at the origin; the ground's top is at y = 0.
     /// </summary>
     public static partial class LevelScene
@@ -55,12 +55,14 @@ namespace Example
             }
         }
 
-        /// <summary>The first level's course: three sugar cubes, a snail, a hazard in the way.</summary>
+        /// <summary>The first level's course: three sugar cubes, a hazard in the way, a coffee cup to dash through, a snail.</summary>
         static void Course(Level level)
         {
             SugarCube(level, "SugarCube1", new Vector3(0f, 0.5f, 2f));
             SugarCube(level, "SugarCube2", new Vector3(0f, 0.5f, 3.5f));
             SugarCube(level, "SugarCube3", new Vector3(0f, 0.5f, 5f));
+            // A trigger: walking past it does not stop the walk; only a dash breaks it.
+            CoffeeCup(level, new Vector3(0f, 0.5f, 8.5f));
             Snail(level, "Snail", new Vector3(0f, 0.5f, 9.5f));
             // A hot plate in the way: once it has burnt the player, it is gone after the revive.
             Hazard(level, "HotPlate", new Vector3(0f, 0.5f, 7f), new Vector3(GroundWidth, 1f, 0.5f), PlayerCharacter.DeathCause.Burnt)
@@ -120,6 +122,21 @@ namespace Example
         public static Collectible Snail(Level level, string name, Vector3 position)
         {
             return Pickup(level, name, position, Collectible.Type.Snail);
+        }
+
+        /// <summary>Breaks only under a dash, with an explosion; it is a story level's Dash mission object.</summary>
+        public static void CoffeeCup(Level level, Vector3 position)
+        {
+            GameObject cup = Build.Box("CoffeeCup", position, new Vector3(1.5f, 1f, 1f), level.Root, true);
+            DestroyableObject destroyable = cup.AddComponent<DestroyableObject>();
+            destroyable.m_type = DestroyableObject.DestroyType.OnlySpecial;
+            destroyable.m_missionObjectType = MissionSubType.Dash_CoffeeCup;
+            destroyable.m_destroyOnBreak = true;
+            destroyable.m_explosionEffectPrefab = Build.Prefab("CoffeeCupExplosion", go =>
+            {
+                go.AddComponent<ExplosionEffect>().m_explosionAudio = Build.Sound("CoffeeCupBreak");
+                Build.Go("Shards", go.transform).AddComponent<ParticleSystem>().playOnAwake = false;
+            }).GetComponent<ExplosionEffect>();
         }
 
         static Collectible Pickup(Level level, string name, Vector3 position, Collectible.Type type)

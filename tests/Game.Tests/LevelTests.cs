@@ -98,13 +98,14 @@ namespace Game.Tests
                 s.Run("click ReviveSCButton");
                 Assert.Equal(193, ResourceManager.CurrentSCAmount);
                 Assert.Equal(GameState.WaitingForStart, State);
-                // Dash over the snail into the goal; the snail halves the speed.
+                // Dash through the coffee cup and over the snail into the goal; the snail halves the speed.
                 s.Run("tap", "swipe 0 300", "wait 1");
                 Assert.Equal(130f, Mathf.Abs(Player.RotationSpeed));
                 Assert.Equal(GameState.LevelEnd, State);
                 Assert.Equal("Level completed!", Session.TextOf("LevelCompleted"));
                 Assert.Equal("3/3", Session.TextOf("Mission2Count"));
-                Assert.Equal(2, SaveData.GetLevelSaveData(s_level).StarsAchieved);
+                Assert.Equal("1/1", Session.TextOf("Mission3Count"));
+                Assert.Equal(3, SaveData.GetLevelSaveData(s_level).StarsAchieved);
                 Assert.False(SaveData.GetLevelSaveData(LevelDefinitions.LevelDefinitionsDict["Ep001Level002"]).Locked);
                 Assert.Equal(plays + 1, SaveData.GetLevelPlayCount());
                 Assert.Equal(sinceAds + 1, GameManager.GameplaysSinceLoadForSkippableAds);
@@ -112,7 +113,7 @@ namespace Game.Tests
                 s.Run("click GameOverAdButton", "wait 1");
                 Assert.Equal(343, ResourceManager.CurrentSCAmount);
                 Assert.False(Active("GameOverAdButton"));
-                Assert.Contains("Stars: 2", s.Run("click GameOverMenuButton", "wait 2", "show"));
+                Assert.Contains("Stars: 3", s.Run("click GameOverMenuButton", "wait 2", "show"));
             }
         }
 
