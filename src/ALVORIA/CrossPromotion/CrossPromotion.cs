@@ -146,13 +146,13 @@ namespace ALVORIA.CrossPromotion
                 if (m_debugEnabled) Debug.Log("Cross promo SquareInterval set to online value: " + CrossPromotion.SquareInterval);
             }
 
-            // Listeners run before IsInitialized becomes true, so they cannot rely on it yet.
+            // IsInitialized is true before the listeners run, so they can rely on it.
+            m_dataLoaded = true;
+
             if (OnInitialized != null)
             {
                 OnInitialized();
             }
-            
-            m_dataLoaded = true;
 
             // Stops the timeout so it cannot cancel a load that has already finished.
             if (m_timeOutRoutine != null)
@@ -217,15 +217,16 @@ namespace ALVORIA.CrossPromotion
                 totalPriority += System.Convert.ToInt32(item.Priority);
             }
 
-            // Example: priorities 2 and 3 give a total of 5 and random 0 to 4; 0 to 2 pick the
-            // first item and 3 to 4 the second, so the first wins three times in five. Returns
-            // null when the list is empty or all priorities are zero.
+            // Example: priorities 2 and 3 give a total of 5 and random 0 to 4; 0 to 1 pick the
+            // first item and 2 to 4 the second, each in proportion to its priority; an item of
+            // priority zero is never picked. Returns null when the list is empty or all
+            // priorities are zero.
             int random = UnityEngine.Random.Range(0, totalPriority);
             int tally = 0;
             foreach (var item in items)
             {
                 tally += System.Convert.ToInt32(item.Priority);
-                if (random <= tally)
+                if (random < tally)
                 {
                     return item;
                 }

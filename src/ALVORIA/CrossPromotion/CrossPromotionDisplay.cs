@@ -28,8 +28,8 @@ namespace ALVORIA.CrossPromotion
 
             m_button = GetComponent<Button>();
             m_button.interactable = false;
-            // The listener is added on every enable, so enabling the object again stacks duplicate
-            // OnClick calls.
+            // The listener is added on every enable, so any earlier one is taken off first.
+            m_button.onClick.RemoveListener(OnClick);
             m_button.onClick.AddListener(OnClick);
 
             m_inputImage = GetComponent<Image>();

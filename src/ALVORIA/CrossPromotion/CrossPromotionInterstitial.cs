@@ -24,14 +24,13 @@ namespace ALVORIA.CrossPromotion
             if(m_initialized)
                 return;
 
-            // Set before the data check, so an open that finds no item leaves the interstitial
-            // empty on later opens too.
-            m_initialized = true;
-
             var data = CrossPromotion.GetRandomPromoItem(false);
 
             if(data == null)
                 return;
+
+            // Set after the data check, so an open that finds no item fills it on a later open.
+            m_initialized = true;
 
             m_crossPromotionItem.gameObject.name = data.Title + "CrossPromo";
 

@@ -15,6 +15,11 @@ namespace UnityEngine.Events
             AddCall(call);
         }
 
+        public void RemoveListener(UnityAction call)
+        {
+            RemoveCall(call);
+        }
+
         public void Invoke()
         {
             foreach (Delegate call in GetCalls())

@@ -20,6 +20,11 @@ namespace UnityEngine.Events
             }
         }
 
+        protected void RemoveCall(Delegate call)
+        {
+            Calls.RemoveAll(c => c.Equals(call));
+        }
+
         // A snapshot, so listeners may add or remove listeners while the event runs.
         protected Delegate[] GetCalls()
         {
