@@ -213,7 +213,7 @@ public class AdsManagerInfo : MonoBehaviour
             Debug.Log("tate =========" + tate);
             Debug.Log("Const.table_screen333333333 =========" + Const.table_screen);
             Debug.Log("==================================1111 " + tate);
-            if (tate <= Const.table_screen_rate)
+            if (tate < Const.table_screen_rate)
             {
                 Debug.Log("视频");
                 Debug.Log("==================================22222 ");
@@ -280,7 +280,7 @@ public class AdsManagerInfo : MonoBehaviour
             float tate = UnityEngine.Random.Range(0, 100);
             Debug.Log("tate =========" + tate);
             Debug.Log("Const.table_screen =========" + Const.table_screen);
-            if (tate <= Const.table_screen_rate)
+            if (tate < Const.table_screen_rate)
             {
                 Debug.Log("Const.table_screen_rate1 =========" + Const.table_screen_rate);
                 Debug.Log("==================================22222 ");

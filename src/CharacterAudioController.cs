@@ -27,8 +27,8 @@ public class CharacterAudioController : MonoBehaviour
 
     public void PlayBump()
     {
-        // Bump plays a random clip from the step set.
-        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Steps.GetRandomClipSet());
+        // Bump plays a random clip from the bump set.
+        SingletonBehaviour<AudioManager>.Instance.PlaySFX(AudioSet.Bumps.GetRandomClipSet());
     }
 
     public void PlayDead(PlayerCharacter.DeathCause cause)

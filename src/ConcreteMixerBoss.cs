@@ -94,7 +94,8 @@ public class ConcreteMixerBoss : MonoBehaviour
 		{
 			RaycastHit hit;
 			// A sphere of radius 0.5 is cast up to 50 units, every 0.05 s (20 times a second).
-			if (Physics.SphereCast (m_raycastTransform.transform.position, 0.5f, m_raycastTransform.transform.forward, out hit, 50, m_LayerMask)) 
+			// Trigger colliders are passed through, so they cannot hide the player behind them.
+			if (Physics.SphereCast (m_raycastTransform.transform.position, 0.5f, m_raycastTransform.transform.forward, out hit, 50, m_LayerMask, QueryTriggerInteraction.Ignore)) 
 			{
 				if (hit.collider != null && !hit.collider.isTrigger)
 				{

@@ -173,9 +173,13 @@ public class EnemyFollower : MonoBehaviour
         {
             m_hitpointData.Initialize();
 
-            // Per-hitpoint speed replaces m_speed when the hitpoint data asks for it.
+            // Per-hitpoint speed replaces m_speed, and the base of SpeedUp, when the hitpoint data
+            // asks for it.
             if (m_hitpointData.UseSpeedValues)
-                SetSpeed(m_hitpointData.GetCurrentHitpointData().Speed);
+            {
+                SetNewSpeedValues(m_hitpointData.GetCurrentHitpointData().Speed);
+                SetSpeed(m_speed);
+            }
         }
 
         m_destination = m_moveTarget.position;
@@ -347,6 +351,10 @@ public class EnemyFollower : MonoBehaviour
     /// </summary>
     public void GetHit()
     {
+        // A dead follower takes no more hits, so its death runs once.
+        if (m_isDead)
+            return;
+
         if (!m_hitpointData)
         {
             StartCoroutine(DieSequence());
@@ -405,10 +413,14 @@ public class EnemyFollower : MonoBehaviour
 
         // This relies on m_hitpointData being set; GetHit only starts this sequence in that case.
         yield return new WaitForSeconds(m_delayOnHit);
+        // A hit during the delay may have killed it; a dead follower stays still.
+        if (m_isDead)
+            yield break;
+
+        // Per-hitpoint speed becomes the follower's speed and the base of SpeedUp.
         if (m_hitpointData.UseSpeedValues)
-            SetSpeed(m_hitpointData.GetCurrentHitpointData().Speed);
-        else
-            SetSpeed(m_speed);
+            SetNewSpeedValues(m_hitpointData.GetCurrentHitpointData().Speed);
+        SetSpeed(m_speed);
 
         CrossFadeAnimation(m_clipIdle);
 

@@ -38,13 +38,14 @@ public class HeyPlayRewardUI : SingletonBehaviour<HeyPlayRewardUI> {
     }
 
     /// <summary>
-    /// Does nothing unless Open ran first, so repeated taps after the popup starts closing cannot
-    /// add the reward twice while m_isOpen stays true during the close animation.
+    /// Does nothing unless Open ran first. m_isOpen clears at once, so repeated taps while the
+    /// popup closes cannot add the reward twice.
     /// </summary>
     public void Collect() {
         if ( !m_isOpen ) {
             return;
         }
+        m_isOpen = false;
 
         ResourceManager.AddSC( m_sugarAmount );
         if ( SingletonBehaviour<MainMenu>.Instance != null ) {
@@ -63,8 +64,7 @@ public class HeyPlayRewardUI : SingletonBehaviour<HeyPlayRewardUI> {
     }
 
     /// <summary>
-    /// m_isOpen stays true until the disappear clip ends, so Collect can still run during the
-    /// animation.
+    /// The content stays shown until the disappear clip ends.
     /// </summary>
     private IEnumerator CloseRoutine() {
         m_animator.Play( m_disappearClip.name );

@@ -397,6 +397,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
         m_hopTimer = 0.0f;
         if (m_hopRoutine != null)
             StopCoroutine(m_hopRoutine);
+        m_hopRoutine = null;
     }
 
 	public void UpdateParentingGround()
@@ -532,9 +533,8 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
         if (m_tapTimer > m_runTapMaxInterval)
             m_currentMaxRotationSpeed = m_initialRotationSpeed;
 
-        // Once the delay passes this is hit every frame, restarting the hop coroutine each frame
-        // while the player stands still.
-        if (m_hopTimer >= m_hopDelay)
+        // Once the delay passes the hop starts once and then chains itself, until a step stops it.
+        if (m_hopTimer >= m_hopDelay && m_hopRoutine == null)
         {
             StartHop();
         }
@@ -668,6 +668,7 @@ public class PlayerCharacter : SingletonBehaviour<PlayerCharacter>
 
         if (m_hopRoutine != null)
             StopCoroutine(m_hopRoutine);
+        m_hopRoutine = null;
 
         SingletonBehaviour<GameManager>.Instance.OnLevelFailed(cause);
 

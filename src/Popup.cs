@@ -128,9 +128,9 @@ public class Popup : MonoBehaviour
 
     private void PlayAnimation(AnimationClip clip)
     {
-        if (m_animator != null)
+        // Both clips are optional, so an empty one plays nothing.
+        if (m_animator != null && clip != null)
         {
-            // Throws when an animator is set but this clip is null, since clip.name is read.
             m_animator.Play(clip.name);
         }
     }

@@ -52,10 +52,13 @@ public class PuzzleBoss004Manager : MonoBehaviour {
         m_bossCar.UpdateWheels(m_speed);
         m_bossCar.EngineAudio(m_speed);
 
+#if UNITY_EDITOR
+        // Editor shortcut for testing the boss's death.
         if (Input.GetKeyDown(KeyCode.Y))
         {
             OnDeath();
         }
+#endif
     }
 
     /// <summary>

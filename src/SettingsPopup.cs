@@ -62,6 +62,7 @@ public class SettingsPopup : Popup
         else
         {
             signInGoogleButton.SetActive(true);
+            signOutGoogleButton.SetActive(false);
         }
     }
 

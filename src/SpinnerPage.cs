@@ -141,8 +141,11 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
 				m_swipeTutorial.SetActive(false);
 				m_buttonBonusSpin.SetActive(false);
 				m_buttonCollect.gameObject.SetActive(false);
-				// Throws if Initialize found no open button in the scene.
-				m_openSpinnerButton.SetNotificationEnabled(false);
+				// The open button may be absent, as in Initialize.
+				if (m_openSpinnerButton != null)
+				{
+					m_openSpinnerButton.SetNotificationEnabled(false);
+				}
 				// Starting any spin restarts the full cooldown, whether the spin was free or
 				// bought with an ad.
 				m_spinTimer.ResetTimer();
@@ -263,12 +266,16 @@ public class SpinnerPage : SingletonBehaviour<SpinnerPage>
 
 	private IEnumerator CloseSequence()
 	{
-		// Content stays active until the disappear clip finishes so the animation remains visible.
+		// Content stays active until the disappear clip finishes so the animation remains visible;
+		// a page opened again meanwhile keeps it.
 		while (m_animator.isPlaying)
 		{
 			yield return null;
 		}
-		m_content.SetActive(false);
+		if (!m_spinner._Active)
+		{
+			m_content.SetActive(false);
+		}
 	}
 
 	/// <summary>

@@ -34,9 +34,9 @@ public class Sprinkler : MonoBehaviour
         {
             // A 2.1 radius sphere cast up to 50 units along the nozzle approximates the water
             // stream's width and reach.
-            if (Physics.SphereCast(m_nozzle1.transform.position, 2.1f, m_nozzle1.transform.forward, out RaycastHit _hit, 50, m_LayerMask))
+            if (Physics.SphereCast(m_nozzle1.transform.position, 2.1f, m_nozzle1.transform.forward, out RaycastHit _hit, 50, m_LayerMask, QueryTriggerInteraction.Ignore))
             {
-                // Trigger colliders are skipped so only solid geometry cuts the stream short.
+                // Trigger colliders are passed through so only solid geometry cuts the stream short.
                 if (_hit.collider != null && _hit.collider.isTrigger == false)
                 {
                     // Kills the player only while in game, so a hit during menus or after death

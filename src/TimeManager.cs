@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -26,9 +27,9 @@ public class TimeManager : SingletonBehaviour<TimeManager>
 
     public void SaveCurrentTimeStamp()
     {
-        // Stored with the current culture's default format, and read back by Convert.ToDateTime
-        // under the same culture.
-        PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.ToString());
+        // Stored in the invariant culture's format and read back the same way, so a change of the
+        // device's language or region in between does not change its meaning.
+        PlayerPrefs.SetString("SuspendTimeStamp", DateTime.UtcNow.ToString(CultureInfo.InvariantCulture));
     }
 
     int SecondsBetweenDateTimes(DateTime dt1, DateTime dt2)
@@ -42,7 +43,7 @@ public class TimeManager : SingletonBehaviour<TimeManager>
         if (str == String.Empty)
             return System.DateTime.UtcNow;
 
-        return Convert.ToDateTime(str);
+        return Convert.ToDateTime(str, CultureInfo.InvariantCulture);
     }
 
     public void OnApplicationPause(bool paused)

@@ -23,8 +23,8 @@ public class TriggerEvent : MonoBehaviour
     public bool m_stopPlayerOnTrigger = true;
     public bool m_revertAfter;
     /// <summary>
-    /// Set on the first Trigger and never cleared here, so without m_allowMultipleRuns a trigger
-    /// fires once even across revives.
+    /// Set on the first Trigger, so without m_allowMultipleRuns a trigger fires once; a revive that
+    /// rewinds the trigger clears it.
     /// </summary>
     private bool m_activated;
 
@@ -155,6 +155,8 @@ public class TriggerEvent : MonoBehaviour
         {
             return;
         }
+
+        m_activated = false;
 
         for (int i = 0; i < m_hideObjects.Length; i++)
         {

@@ -147,6 +147,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABossKilledWhileStillReelingFromAHitStaysDead()
+        {
+            using (Session s = Enter())
+            {
+                s.Run(Walk(15));
+                s.Run("wait 4.3");
+                EnemyFollower boss = Object.FindObjectOfType<EnemyFollower>();
+                Assert.True(boss.IsChasing);
+                // The hammer's three hits, the last before the others' delay is over.
+                boss.GetHit();
+                boss.GetHit();
+                boss.GetHit();
+                s.Run("wait 3");
+                Assert.True(boss.m_hitpointData.IsDead);
+                Assert.False(boss.IsChasing);
+            }
+        }
+
+        [Fact]
+        public void AfterARevivePassingTheArenaTriggerWakesTheBossAgain()
+        {
+            using (Session s = Enter())
+            {
+                s.Run(Walk(15));
+                s.Run("wait 4.3");
+                Animation boss = Object.FindObjectOfType<HitpointData>().GetComponent<Animation>();
+                Assert.False(boss.IsPlaying("BossIntro"));
+                PlayerCharacter.Instance.Die(PlayerCharacter.DeathCause.Hit);
+                s.Run("wait 2", "click ReviveSCButton", "wait 1");
+
+                // The revive put the player back before the trigger; a dash crosses it again.
+                s.Run("tap", "wait 0.3", "swipe 0 100", "wait 0.3");
+                Assert.Equal(GameState.InCutscene, GameManager.Instance.GameState);
+                Assert.True(boss.IsPlaying("BossIntro"));
+            }
+        }
+
+        [Fact]
         public void TheArenaCutsceneIsSkippedByATapAfterHalfASecondAndKeepsItsSoundsQuiet()
         {
             using (Session s = Enter())

@@ -150,13 +150,18 @@ namespace Game.Tests
                 string[] buttons = { "ReviveSCButton", "ReviveAdButton", "ReviveSCButton" };
                 for (int i = 0; i < 3; i++)
                 {
+                    // The ad revive is taken with 5 SC: the SC button is off then, and on again at the next opening.
+                    int putAside = buttons[i] == "ReviveAdButton" ? ResourceManager.CurrentSCAmount - 5 : 0;
+                    ResourceManager.DeductSC(putAside);
                     s.Run("tap");
                     Player.Die(PlayerCharacter.DeathCause.Hit);
                     s.Run("wait 2");
                     Assert.Equal(prices[i], Session.TextOf("RevivePrice"));
+                    Assert.Equal(putAside == 0, Session.Find<UnityEngine.UI.Button>("ReviveSCButton").interactable);
                     int sc = ResourceManager.CurrentSCAmount;
                     s.Run("click " + buttons[i]);
                     Assert.Equal(buttons[i] == "ReviveSCButton" ? sc - int.Parse(prices[i]) : sc, ResourceManager.CurrentSCAmount);
+                    ResourceManager.AddSC(putAside);
                     s.Run("wait 0.5");
                     Assert.Equal(GameState.WaitingForStart, State);
                 }

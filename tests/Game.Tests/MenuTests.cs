@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using EngineStub;
 using UnityEngine;
@@ -122,6 +123,10 @@ namespace Game.Tests
                 second.Run("wait 2");
                 Assert.Equal(1, SaveData.GetCurrentCharacterIndex());
                 Assert.Same(Item(1).Character, CharacterLibrary.CurrentCharacter);
+                // The page opens on the saved character, and Use keeps it.
+                second.Run("click ButtonCharacters", "wait 1", "click CharacterAction", "wait 1");
+                Assert.Equal(1, SaveData.GetCurrentCharacterIndex());
+                Assert.Same(Item(1).Character, CharacterLibrary.CurrentCharacter);
             }
         }
 
@@ -149,6 +154,8 @@ namespace Game.Tests
         public void AnAdSpinAndABonusSpinCollectPrizeTimesMultiplierAndTheTimerSurvivesARestart()
         {
             string prefs;
+            CultureInfo region = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             using (Session first = new Session())
             {
                 prefs = first.PrefsFile;
@@ -164,11 +171,17 @@ namespace Game.Tests
                 Assert.Equal(200 + total, ResourceManager.CurrentSCAmount);
                 Assert.False(SpinnerTimer.FreeSpinActive);
             }
+            // The app is away for a second or two, while the phone's region changes.
+            System.Threading.Thread.Sleep(1500);
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             using (new Session(prefs))
             {
+                float saved = PlayerPrefs.GetFloat("SpinnerTimeLeft");
                 Engine.Step();
                 Assert.InRange(SpinnerTimer.TimeLeftForSpinInSeconds, 4 * 3600 - 60, 4 * 3600);
+                Assert.InRange(SpinnerTimer.TimeLeftForSpinInSeconds, saved - 10, saved - 0.9f);
             }
+            CultureInfo.CurrentCulture = region;
         }
 
         [Fact]
@@ -180,6 +193,9 @@ namespace Game.Tests
                 SpinnerTimer.SetTimerToZero();
                 session.Run("click ButtonSpinner", "wait 1");
                 Assert.False(Active("SpinnerTimerContent"));
+                // Opened again while its close still plays, the page stays open.
+                session.Run("click SpinnerClose", "click ButtonSpinner", "wait 1");
+                Assert.True(Active("SpinnerContent"));
                 session.Run("swipe 200 0", "wait 5");
                 Assert.True(Active("SpinnerCollect"));
                 Assert.True(SpinnerTimer.TimeLeftForSpinInSeconds > 4 * 3600 - 10);

@@ -29,14 +29,17 @@ namespace UnityEngine
             return Cast(origin, 0f, direction, out hitInfo, maxDistance, layerMask);
         }
 
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
-            return Cast(origin, radius, direction, out hitInfo, maxDistance, layerMask);
+            return Cast(origin, radius, direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         // A ray (radius 0) or swept sphere. Colliders the cast starts inside are not hit, as in Unity.
-        static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask,
+            QueryTriggerInteraction triggers = QueryTriggerInteraction.UseGlobal)
         {
+            bool hitTriggers = triggers == QueryTriggerInteraction.UseGlobal ? queriesHitTriggers : triggers == QueryTriggerInteraction.Collide;
             hitInfo = new RaycastHit();
             float len = direction.magnitude;
             if (len < 1e-8f)
@@ -48,7 +51,7 @@ namespace UnityEngine
 
             foreach (Collider c in LiveColliders())
             {
-                if (!InMask(c, layerMask) || (c.isTrigger && !queriesHitTriggers))
+                if (!InMask(c, layerMask) || (c.isTrigger && !hitTriggers))
                     continue;
                 bool sphere;
                 Vector3 center, half;
