@@ -174,7 +174,8 @@ namespace Game.Tests
                 s.Run("wait 4.3");
                 Animation boss = Object.FindObjectOfType<HitpointData>().GetComponent<Animation>();
                 Assert.False(boss.IsPlaying("BossIntro"));
-                PlayerCharacter.Instance.Die(PlayerCharacter.DeathCause.Hit);
+                // A fall (a hit would tumble the body at random).
+                PlayerCharacter.Instance.Die(PlayerCharacter.DeathCause.NotOnGround);
                 s.Run("wait 2", "click ReviveSCButton", "wait 1");
 
                 // The revive put the player back before the trigger; a dash crosses it again.
