@@ -57,7 +57,6 @@ public class HeyPlayRewardUI : SingletonBehaviour<HeyPlayRewardUI> {
         if ( Time.timeScale <= 0f ) {
             // no animation because of pausescreen
             m_content.SetActive( false );
-            m_isOpen = false;
         } else {
             StartCoroutine( CloseRoutine() );
         }
