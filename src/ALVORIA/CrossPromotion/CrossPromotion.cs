@@ -247,7 +247,7 @@ namespace ALVORIA.CrossPromotion
 
             if (link.Type == "download")
             {
-                output[0] = "Download";
+                output[0] = Link.TypeDownloadText;
 
                 // The Windows editor uses the iOS download link, so it can be tested without a
                 // device.
@@ -262,19 +262,19 @@ namespace ALVORIA.CrossPromotion
             }
             else if (link.Type == "youtube")
             {
-                output[0] = "Watch Video";
+                output[0] = Link.TypeYoutubeText;
 
                 output[1] = item.URLYoutube;
             }
             else if (link.Type == "facebook")
             {
-                output[0] = "Facebook";
+                output[0] = Link.TypeFacebookText;
 
                 output[1] = Data.URLFacebook;
             }
             else if (link.Type == "twitter")
             {
-                output[0] = "Twitter";
+                output[0] = Link.TypeTwitterText;
 
                 output[1] = Data.URLTwitter;
             }
