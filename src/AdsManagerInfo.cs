@@ -58,11 +58,11 @@ public class AdsManagerInfo : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.error))
         {
-            string request = www.text;
-            Debug.Log("===================" + request);
+            string response = www.text;
+            Debug.Log("===================" + response);
             // The body is a JSON string holding JSON text, so it is deserialized once to a string
             // and then parsed again by LitJson.
-            string result_message = (string)JsonConvert.DeserializeObject(request);
+            string result_message = (string)JsonConvert.DeserializeObject(response);
 
             JsonData result = JsonMapper.ToObject(result_message);
             if (result.ContainsKey("status"))
@@ -209,11 +209,11 @@ public class AdsManagerInfo : MonoBehaviour
         else if (Const.autoVedio)
         {
             // 随机数的范围
-            float tate = UnityEngine.Random.Range(0, 100);
-            Debug.Log("tate =========" + tate);
+            float roll = UnityEngine.Random.Range(0, 100);
+            Debug.Log("tate =========" + roll);
             Debug.Log("Const.table_screen333333333 =========" + Const.table_screen);
-            Debug.Log("==================================1111 " + tate);
-            if (tate < Const.table_screen_rate)
+            Debug.Log("==================================1111 " + roll);
+            if (roll < Const.table_screen_rate)
             {
                 Debug.Log("视频");
                 Debug.Log("==================================22222 ");
@@ -277,10 +277,10 @@ public class AdsManagerInfo : MonoBehaviour
         else if (name.Equals("game") && Const.table_screen)
         {
             // 随机数的范围
-            float tate = UnityEngine.Random.Range(0, 100);
-            Debug.Log("tate =========" + tate);
+            float roll = UnityEngine.Random.Range(0, 100);
+            Debug.Log("tate =========" + roll);
             Debug.Log("Const.table_screen =========" + Const.table_screen);
-            if (tate < Const.table_screen_rate)
+            if (roll < Const.table_screen_rate)
             {
                 Debug.Log("Const.table_screen_rate1 =========" + Const.table_screen_rate);
                 Debug.Log("==================================22222 ");

@@ -242,11 +242,11 @@ public class CameraManager : SingletonBehaviour<CameraManager> {
     /// Disables camera components, starts the UI cutscene (letterboxing) and sets the game state
     /// </summary>
     /// <param name="skippable">Can the player skip playing the cutscene</param>
-    public void StartCutscene(bool skippable, bool m_letterbox) {
+    public void StartCutscene(bool skippable, bool letterbox) {
         // Skip
         m_cutsceneSkippable = skippable;
         // Stored so EndCutscene can tell the UI whether letterboxing has to be removed.
-        m_cutsceneLetterbox = m_letterbox;
+        m_cutsceneLetterbox = letterbox;
         m_cutsceneSkipped = false;
         TriggerEvent.Skipped = false;
         m_cutsceneSkipTimer = 0f;

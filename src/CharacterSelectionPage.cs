@@ -249,7 +249,7 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
         SetName(string.Empty);
         int _currentPosition = 0; //my current position in text
         string _text = m_currentSelectedCharacter.Name;
-        float _m_typeDelay = 0.05f; //my delay between typing letters                                       
+        float _typeDelay = 0.05f; //my delay between typing letters                                       
         string _previous = string.Empty;
         while (_currentPosition < _text.Length)
         {
@@ -258,7 +258,7 @@ public class CharacterSelectionPage : SingletonBehaviour<CharacterSelectionPage>
                 _previous += _text[_currentPosition++];
                 SetName(_previous);
             }
-            yield return new WaitForSeconds(_m_typeDelay);
+            yield return new WaitForSeconds(_typeDelay);
         }
         aSource.Stop();
     }

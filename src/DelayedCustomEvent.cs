@@ -29,7 +29,7 @@ public class DelayedCustomEvent : MonoBehaviour {
 
 		// The event takes BaseEventData, so a new PointerEventData with no pointer details is
 		// passed in.
-		PointerEventData obj = new PointerEventData (EventSystem.current);
-        m_customEventOnCarry.Invoke(obj);
+		PointerEventData eventData = new PointerEventData (EventSystem.current);
+        m_customEventOnCarry.Invoke(eventData);
 	}
 }

@@ -45,8 +45,8 @@ public class MainMenu : SingletonBehaviour<MainMenu>
         Input.multiTouchEnabled = false;
 
 
-        int m_defaultDragThreshold = EventSystem.current.pixelDragThreshold;
-        EventSystem.current.pixelDragThreshold = Mathf.Max(m_defaultDragThreshold, (int)(m_defaultDragThreshold * Screen.dpi / 160f));
+        int defaultDragThreshold = EventSystem.current.pixelDragThreshold;
+        EventSystem.current.pixelDragThreshold = Mathf.Max(defaultDragThreshold, (int)(defaultDragThreshold * Screen.dpi / 160f));
 
         m_startZPosition = m_sceneCamera.transform.position.z;
 
@@ -111,9 +111,9 @@ public class MainMenu : SingletonBehaviour<MainMenu>
             return false;
         }
 
-        for (int m_counter = 0; m_counter < rectTransformExtras.Length; m_counter++)
+        for (int i = 0; i < rectTransformExtras.Length; i++)
         {
-            if (rectTransformExtras[m_counter].transform.gameObject.activeInHierarchy)
+            if (rectTransformExtras[i].transform.gameObject.activeInHierarchy)
             {
                 return false;
             }

@@ -101,31 +101,31 @@ public class MissionManager : SingletonBehaviour<MissionManager>
         }
     }
 
-    private void UpdateMission(MissionPair mDef, int addCount = 1)
+    private void UpdateMission(MissionPair mPair, int addCount = 1)
     {
         // Completed missions keep their count and fire no further events or saves.
-        if (mDef.Completed) // don't try to set count if mission is already completed.
+        if (mPair.Completed) // don't try to set count if mission is already completed.
         {
             return;
         }
-        mDef.CurrentMission.Count = mDef.CurrentMission.Count + addCount;
+        mPair.CurrentMission.Count = mPair.CurrentMission.Count + addCount;
         // With a target of 0 or less, the first report completes the mission.
-        mDef.Completed = mDef.CurrentMission.Count >= mDef.InitialMission.Count;
-        if (mDef.Completed)
+        mPair.Completed = mPair.CurrentMission.Count >= mPair.InitialMission.Count;
+        if (mPair.Completed)
         {
-            SaveData.SaveLevelMissionCompleted (GameManager.CurrentLevel, mDef.InitialMission);
+            SaveData.SaveLevelMissionCompleted (GameManager.CurrentLevel, mPair.InitialMission);
         }
 
         UpdateStars();
         if (OnMissionUpdated != null) // for mission ui, send a bool for mission completed sound.
         {
             bool playMissionSound = true;
-            if (mDef.CurrentMission.Type == MissionType.FinishLevel)
+            if (mPair.CurrentMission.Type == MissionType.FinishLevel)
             {
                 playMissionSound = false;
             }
             
-            OnMissionUpdated(mDef, playMissionSound);
+            OnMissionUpdated(mPair, playMissionSound);
         }
     }
 

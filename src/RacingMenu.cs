@@ -118,12 +118,12 @@ public class RacingMenu : SingletonBehaviour<RacingMenu>
     public bool IsEpisodeLocked(EpisodeDefinition ep)
     {
         bool locked = SaveData.GetEpisodeSaveData(ep).Locked;
-        int sc = SaveData.GetStarCount();
-        int requiredSc = ep.StarsRequired;
+        int starCount = SaveData.GetStarCount();
+        int requiredStars = ep.StarsRequired;
 
-        bool unlockViaSC = sc >= requiredSc;
+        bool unlockViaStars = starCount >= requiredStars;
 
-        if (unlockViaSC)
+        if (unlockViaStars)
         {
             SaveData.SaveEpisodeLocked(ep, false);
             locked = false;

@@ -289,14 +289,14 @@ public static class SaveData
         int starCount = 0;
 
         // One star per completed mission across story levels. Levels without missions add nothing.
-        var missions = LevelDefinitions.GetStoryLevelsAsList();
-        for (int i = 0; i < missions.Count; i++)
+        var storyLevels = LevelDefinitions.GetStoryLevelsAsList();
+        for (int i = 0; i < storyLevels.Count; i++)
         {
-            if (missions[i].Missions != null)
+            if (storyLevels[i].Missions != null)
             {
-				for (int j = 0; j < missions[i].Missions.Length; j++)
+				for (int j = 0; j < storyLevels[i].Missions.Length; j++)
                 {
-                    if (IsMissionCompleted(missions[i], missions[i].Missions[j]))
+                    if (IsMissionCompleted(storyLevels[i], storyLevels[i].Missions[j]))
                     {
                         starCount++;
                     }

@@ -24,8 +24,8 @@ public static class StringFormats
     {
         // Keeps only the three leading digits: 123,456 becomes 123,000 and shows as "123K". Zero
         // gives a negative log that Max lifts to an exponent of 1.
-        int _exponent = (int) Mathf.Pow(10f, (int) Mathf.Max(0f, Mathf.Log10(num) - 2f));
-        num = (num / _exponent) * _exponent;
+        int _powerOfTen = (int) Mathf.Pow(10f, (int) Mathf.Max(0f, Mathf.Log10(num) - 2f));
+        num = (num / _powerOfTen) * _powerOfTen;
 
         if (num >= 1000000000) //10^9
             return (num / 1e9).ToString("0.##") + "B";

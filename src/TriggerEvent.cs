@@ -382,10 +382,10 @@ public class TriggerEvent : MonoBehaviour
     /// The optional track is passed through so the audio manager can follow the interrupting clip
     /// with it.
     /// </summary>
-    private IEnumerator PlayEventAudioClip(AudioClipData data = null)
+    private IEnumerator PlayEventAudioClip(AudioClipData newMusic = null)
     {
         yield return new WaitForSeconds(m_delayBeforeEventAudio);
-        SingletonBehaviour<AudioManager>.Instance.InterruptMusicWithClip(m_eventAudio, data);
+        SingletonBehaviour<AudioManager>.Instance.InterruptMusicWithClip(m_eventAudio, newMusic);
     }
 
     [System.Serializable]
