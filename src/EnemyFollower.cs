@@ -85,7 +85,7 @@ public class EnemyFollower : MonoBehaviour
     /// Revive points are only saved while the player is farther than this, so the follower is not
     /// put back right next to where the player died.
     /// </summary>
-    float m_maxDistanceToPlayerToSaveRevivePoint = 15.0f;
+    float m_minDistanceToPlayerToSaveRevivePoint = 15.0f;
 
     public bool IsMoving { get; private set; }
     public bool IsChasing { get; private set; }
@@ -141,7 +141,7 @@ public class EnemyFollower : MonoBehaviour
         Gizmos.color = Color.red;
         Gizmos.DrawWireSphere(transform.position, m_speedUpDistance);
         Gizmos.color = Color.cyan;
-        Gizmos.DrawWireSphere(transform.position, m_maxDistanceToPlayerToSaveRevivePoint);
+        Gizmos.DrawWireSphere(transform.position, m_minDistanceToPlayerToSaveRevivePoint);
     }
 
     //initialize the chase with the selected parameters
@@ -254,7 +254,7 @@ public class EnemyFollower : MonoBehaviour
     {
         float dist = (PlayerCharacter.Instance.transform.position - transform.position).magnitude;
 
-        if (dist > m_maxDistanceToPlayerToSaveRevivePoint)
+        if (dist > m_minDistanceToPlayerToSaveRevivePoint)
         {
             m_revivePosition = transform.position;
             m_reviveRotation = transform.rotation;

@@ -192,7 +192,7 @@ public static class SaveData
     {
         // The "Locked" string is appended at the end, giving the same key that GetEpisodeSaveData
         // reads.
-        string key = m_episodeDataPrefix + epDef.Name + m_lockedPrefix;
+        string key = m_episodeDataPrefix + epDef.Name + m_lockedSuffix;
         PlayerPrefsX.SetBool(key, locked);
     }
 
@@ -201,7 +201,7 @@ public static class SaveData
         EpisodeSaveData data = new EpisodeSaveData();
 
         // Episodes default to locked when nothing is stored.
-        data.Locked = PlayerPrefsX.GetBool(m_episodeDataPrefix + epDef.Name + m_lockedPrefix, true);
+        data.Locked = PlayerPrefsX.GetBool(m_episodeDataPrefix + epDef.Name + m_lockedSuffix, true);
 
         return data;
     }
@@ -216,7 +216,7 @@ public static class SaveData
     static string m_levelDataPrefix = "LevelData";
 	static string m_missionPrefix = "Mission";
 
-	static string m_lockedPrefix = "Locked";
+	static string m_lockedSuffix = "Locked";
 	static string m_completedSuffix = "Completed";
 
 	static string m_starCountSuffix = "StarCount";
@@ -225,7 +225,7 @@ public static class SaveData
 
     public static void SaveLevelLocked(LevelDefinition lDef, bool locked)
 	{
-		string key = m_levelDataPrefix + lDef.Scene + m_lockedPrefix;
+		string key = m_levelDataPrefix + lDef.Scene + m_lockedSuffix;
 		PlayerPrefsX.SetBool(key, locked);
 	}
 
@@ -275,7 +275,7 @@ public static class SaveData
 		LevelSaveData data = new LevelSaveData();
 
         data.StarsAchieved = PlayerPrefs.GetInt(m_levelDataPrefix + lDef.Scene + m_starCountSuffix, 0);
-        data.Locked = PlayerPrefsX.GetBool(m_levelDataPrefix + lDef.Scene + m_lockedPrefix, true);
+        data.Locked = PlayerPrefsX.GetBool(m_levelDataPrefix + lDef.Scene + m_lockedSuffix, true);
         // BestTime defaults to 0 here, unlike the infinity used in SaveLevelData. Callers treat 0
         // as never finished.
         data.BestTime = PlayerPrefs.GetFloat(m_levelDataPrefix + lDef.Scene + m_bestTimeSuffix, 0);

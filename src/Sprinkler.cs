@@ -95,11 +95,11 @@ public class Sprinkler : MonoBehaviour
     {
         isAlive = false;
         m_sprinklerAnimation.Stop();
-        StartCoroutine(StopCoroutine());
+        StartCoroutine(StopSequence());
     }
 
 
-    IEnumerator StopCoroutine()
+    IEnumerator StopSequence()
     {
         yield return new WaitForSeconds(2.1f);
         m_sprinklerHeadAnimation.clip = m_sprinklerHeadAnimationClipDie;
