@@ -81,7 +81,7 @@ public class Collectible : MonoBehaviour
         {
             float speed = PlayerCharacter.Instance.RotationSpeed;
             // Each snail halves the player's rotation speed; two snails leave a quarter.
-            PlayerCharacter.Instance.SetRotationSpeed(speed *= 0.5f);
+            PlayerCharacter.Instance.SetRotationSpeed(speed * 0.5f);
         }
 
         // The flag stops mission progress being reported twice for the same item.

@@ -36,7 +36,7 @@ public class DestroyableObject : MonoBehaviour
 	void Start()
 	{
 		// The effect is created up front as a child, so it follows the object.
-		GameObject go = Instantiate (m_explosionEffectPrefab.gameObject, transform.position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate (m_explosionEffectPrefab.gameObject, transform.position, Quaternion.identity);
 		go.transform.parent = gameObject.transform;
 
 		m_explosionEffect = go.GetComponent<ExplosionEffect> ();

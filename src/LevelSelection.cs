@@ -60,7 +60,7 @@ public class LevelSelection : MonoBehaviour
     /// </summary>
     void CreatePage(EpisodeDefinition ep)
     {
-        GameObject page = (GameObject)Instantiate(m_pagePrefab, m_contentParent.position, Quaternion.identity);
+        GameObject page = Instantiate(m_pagePrefab, m_contentParent.position, Quaternion.identity);
         page.transform.SetParent(m_contentParent);
         page.name = "EpisodePage_" + ep.Index;
         page.SetActive(true);
@@ -79,7 +79,7 @@ public class LevelSelection : MonoBehaviour
 
         for (int i = 0; i < levels.Count; i++)
         {
-            GameObject button = (GameObject)Instantiate(m_levelButtonPrefab.gameObject, page.transform.position, Quaternion.identity);
+            GameObject button = Instantiate(m_levelButtonPrefab.gameObject, page.transform.position, Quaternion.identity);
             button.transform.SetParent(page.transform);
             button.name = "LevelButton_" + levels[i].Scene;
             button.SetActive(true);

@@ -163,7 +163,7 @@ public class MissionManager : SingletonBehaviour<MissionManager>
     {
         // Spawns at the manager's position with the prefab's rotation; the caller is expected to
         // move it.
-        GameObject star = Instantiate(m_missionStarPrefab, transform.position, m_missionStarPrefab.transform.rotation) as GameObject;
+        GameObject star = Instantiate(m_missionStarPrefab, transform.position, m_missionStarPrefab.transform.rotation);
         MissionStar mStar = star.GetComponent<MissionStar>();
         mStar.SetMission(mType, sType);
         m_missionStars.Add(mStar);

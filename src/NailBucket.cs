@@ -30,7 +30,7 @@ public class NailBucket : MonoBehaviour
 		// Unparented so the explosion keeps playing after this object is destroyed below.
 		m_explosionParticle.transform.parent = null;
 
-		GameObject nail = Instantiate(m_nailPrefab, transform.position, Quaternion.identity) as GameObject;
+		GameObject nail = Instantiate(m_nailPrefab, transform.position, Quaternion.identity);
 		Rigidbody _rb = nail.GetComponent<Rigidbody>();
 		// Small upward push plus a spin on three axes so the nail tumbles as it flies.
 		_rb.AddForce(Vector3.up * 40);

@@ -24,7 +24,7 @@ public class OffMeshLinkExt : MonoBehaviour
 				Transform t = links[i].transform;
 				// Copies are made from the scene's links at Start; the clones are not included in
 				// this search.
-				GameObject _linkModel = Instantiate(links[i].gameObject, t.position, t.rotation) as GameObject;
+				GameObject _linkModel = Instantiate(links[i].gameObject, t.position, t.rotation);
 				_linkModel.transform.parent = transform;
 				_linkModel.name = "OffMeshLink-Duplicate";
 			}

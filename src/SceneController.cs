@@ -13,7 +13,7 @@ public class SceneController : MonoBehaviour
     {
         ResetTimeScale();
 
-        GameObject loadingScreen = (GameObject)Instantiate(Resources.Load("LoadingScreen") as GameObject);
+        GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen") as GameObject);
         loadingScreen.GetComponent<LoadingScreen>().StartLoad(scene);
     }
 
@@ -28,7 +28,7 @@ public class SceneController : MonoBehaviour
     {
         ResetTimeScale();
 
-        GameObject loadingScreen = (GameObject)Instantiate(Resources.Load("LoadingScreen") as GameObject);
+        GameObject loadingScreen = Instantiate(Resources.Load("LoadingScreen") as GameObject);
         loadingScreen.GetComponent<LoadingScreen>().StartLoad(SceneManager.GetActiveScene().name);
     }
 

@@ -15,7 +15,6 @@ public class SetAnimationStartTime : MonoBehaviour
 
         AnimationState state = m_anim[m_anim.clip.name];
         // The offset is a fraction of clip length; 0.5 on a 2 s clip starts playback at 1 s.
-        float time = state.length * m_offset;
-        state.time = time;
+        state.time = state.length * m_offset;
 	}
 }

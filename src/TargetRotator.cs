@@ -38,11 +38,8 @@ public class TargetRotator : MonoBehaviour
 		dir = m_target.position - PlayerCharacter.Instance.transform.position;
 
         TargetRotation = Quaternion.LookRotation(dir);
-        Quaternion _rot = transform.rotation;
         // Lerping by frame time times 3 covers about a fraction of the gap each frame, so the turn
         // slows as it nears the target.
-        _rot = Quaternion.Lerp(transform.rotation, TargetRotation, Time.smoothDeltaTime * m_rotateSpeed);
-
-        transform.rotation = _rot;
+        transform.rotation = Quaternion.Lerp(transform.rotation, TargetRotation, Time.smoothDeltaTime * m_rotateSpeed);
 	}
 }
