@@ -50,10 +50,10 @@ public class AdsManagerInfo : MonoBehaviour
     {
 
         WWWForm newForm = new WWWForm();
-        newForm.AddField("gameid", 1111);
-        newForm.AddField("platid", 104);
-        newForm.AddField("versionnumber", 1100);
-        WWW www = new WWW("https://game.server.example/s/SwitchingState.aspx", newForm);
+        newForm.AddField("gameid", Const.GAME_ID);
+        newForm.AddField("platid", Const.PLAT_ID);
+        newForm.AddField("versionnumber", Const.VERSION_CODE);
+        WWW www = new WWW(Const.SERVER_URL, newForm);
         yield return www;
 
         if (string.IsNullOrEmpty(www.error))
@@ -384,7 +384,7 @@ public class AdsManagerInfo : MonoBehaviour
                     break;
                 case Const.CMD_CLOSE_VIEDO:
                     string flag;
-                    dic.TryGetValue("flag", out flag);
+                    dic.TryGetValue(Const.FLAG, out flag);
 
                     // A closed video without flag "1" fires nothing and keeps the success callback
                     // for the next close.
@@ -394,7 +394,7 @@ public class AdsManagerInfo : MonoBehaviour
                     }
                     break;
                 case Const.CMD_CLOSE_INTERSTITIAL:
-                    dic.TryGetValue("flag", out flag);
+                    dic.TryGetValue(Const.FLAG, out flag);
                     // Closing an interstitial fires either the success or the fail callback,
                     // clearing whichever one fires.
                     if (flag == Const.FLAG_TRUE)

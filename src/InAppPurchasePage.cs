@@ -33,7 +33,7 @@ public class InAppPurchasePage : SingletonBehaviour<InAppPurchasePage> {
         pos.y += 20f;
         transform.position = pos;
 
-        m_adSCText.text = 50.ToString();
+        m_adSCText.text = Constants.SCRewardedAd.ToString();
 
         m_storeOnline.SetActive(false);
         m_storeOffline.SetActive(false);
@@ -107,8 +107,8 @@ public class InAppPurchasePage : SingletonBehaviour<InAppPurchasePage> {
     }
 
     private void OnAdCompleted() {
-        ResourceManager.AddSC( 50 );
-        m_videoResultPopup.InitializeSuccessWithAmount( 50 );
+        ResourceManager.AddSC( Constants.SCRewardedAd );
+        m_videoResultPopup.InitializeSuccessWithAmount( Constants.SCRewardedAd );
         // Ad callbacks are cleared after either outcome so a later ad cannot reuse these handlers.
         AdManager.RemoveCallbacks();
     }

@@ -7,7 +7,7 @@ public class RewardedAdButton : MonoBehaviour
 	void Start()
 	{
 		// The displayed amount must match the 150 added in OnSuccess.
-		m_text.text = "+" + 150.ToString();
+		m_text.text = "+" + Constants.SCRewardedAdLevelEnd.ToString();
 	}
 
 	void OnEnable()
@@ -19,7 +19,7 @@ public class RewardedAdButton : MonoBehaviour
 
 	void OnSuccess()
 	{
-		ResourceManager.AddSC(150);
+		ResourceManager.AddSC(Constants.SCRewardedAdLevelEnd);
 		FindObjectOfType<IngameCurrencyHUD>().CollectSC();
 		// A watched reward ad resets the gameplay counter used for skippable ads.
 		GameManager.GameplaysSinceLoadForSkippableAds = 0;
