@@ -30,7 +30,7 @@ public class PuzzleCatapult : MonoBehaviour
     public GameObject staticColliders1;
     public GameObject staticColliders2;
 
-    private bool weightHasFellDow = false;
+    private bool weightHasFallenDown = false;
     private bool isArmed = false;
     private bool hasLaunched = false;
 
@@ -53,11 +53,11 @@ public class PuzzleCatapult : MonoBehaviour
         if (distance > 0.3f)
         {
             // Runs once, switching the basket line from 2 to 4 points.
-            if (!weightHasFellDow)
+            if (!weightHasFallenDown)
             {
                 basketAnimation.Play(basketLoadClip.name);
                 basketLineRenderer.positionCount = 4;
-                weightHasFellDow = true;
+                weightHasFallenDown = true;
                 StartCoroutine(Arming());
             }
 

@@ -229,17 +229,17 @@ public static class SaveData
 		PlayerPrefsX.SetBool(key, locked);
 	}
 
-	public static void SaveLevelData(LevelDefinition lDev, int starCount)
+	public static void SaveLevelData(LevelDefinition lDef, int starCount)
 	{
 		// Overwrites the star count every time. No check keeps the higher value.
-		string key = m_levelDataPrefix + lDev.Scene + m_starCountSuffix;
+		string key = m_levelDataPrefix + lDef.Scene + m_starCountSuffix;
 		PlayerPrefs.SetInt(key, starCount);
     }
 
-    public static void SaveLevelData(LevelDefinition lDev, int score, float time)
+    public static void SaveLevelData(LevelDefinition lDef, int score, float time)
     {
-        string scoreKey = m_levelDataPrefix + lDev.Scene + m_bestScoreSuffix;
-        string timeKey = m_levelDataPrefix + lDev.Scene + m_bestTimeSuffix;
+        string scoreKey = m_levelDataPrefix + lDef.Scene + m_bestScoreSuffix;
+        string timeKey = m_levelDataPrefix + lDef.Scene + m_bestTimeSuffix;
 
         // The old score defaults to 0, so any positive score is stored. The old time defaults to
         // infinity, so the first finished time is always stored.
