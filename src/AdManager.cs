@@ -115,7 +115,6 @@ public class AdManager : SingletonBehaviour<AdManager>
 
     private static string GetStringWithEnum(AdPlacement placement)
     {
-        string s = string.Empty;
         switch (placement)
         {
             case AdPlacement.Revive:
@@ -146,7 +145,7 @@ public class AdManager : SingletonBehaviour<AdManager>
                 {
                     Debug.LogWarning("Didn't find string for searched AdPlacement!");
                     // An unmapped placement yields an empty string.
-                    return s;
+                    return string.Empty;
                 }
         }
     }
