@@ -72,17 +72,17 @@ public class Car : MonoBehaviour {
             Wheels[i].RotateThroughSpeed(velocity);
         }
     }
-    public void SetDirection(global::Direction dir) {
+    public void SetDirection(Direction dir) {
         switch (dir) {
-            case global::Direction.Left:
+            case Direction.Left:
                 // 180 is the straight-ahead angle; steering is an offset of WheelAngle either
                 // side.
                 SetWheelsTurnAngle(180f - WheelAngle);
                 break;
-            case global::Direction.Right:
+            case Direction.Right:
                 SetWheelsTurnAngle(180f + WheelAngle);
                 break;
-            case global::Direction.Straight:
+            case Direction.Straight:
                 SetWheelsTurnAngle(180f);
                 break;
             default:
